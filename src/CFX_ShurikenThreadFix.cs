@@ -1,0 +1,30 @@
+using UnityEngine;
+using System.Collections;
+
+public class CFX_ShurikenThreadFix : MonoBehaviour
+{
+	private ParticleSystem[] systems;
+	
+	void OnEnable ()
+	{
+		systems = GetComponentsInChildren<ParticleSystem>();
+		foreach(ParticleSystem ps in systems)
+		{
+			ps.enableEmission=false;
+		}
+	
+		StartCoroutine("WaitFrame");
+	}
+	
+	IEnumerator WaitFrame()
+	{
+		// Emission stays off for one frame, then every child system restarts together.
+		yield return null;
+		foreach(ParticleSystem ps in systems)
+		{
+			ps.enableEmission=true;
+			ps.Play(true);
+		}
+	}
+	
+}
