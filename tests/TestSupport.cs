@@ -1,0 +1,42 @@
+// What every test shares: a fresh engine, fresh prefs in a temp file, the start's scenes registered.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class SceneTest : IDisposable
+{
+	readonly string prefs = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid ().ToString ("N") + ".txt");
+
+	protected SceneTest ()
+	{
+		Host.Reset ();
+		Host.output = TextWriter.Null;
+		Host.PlayerPrefsPath = prefs;
+		Scenes.RegisterAll ();
+	}
+
+	/// <summary>Loads a scene through the start's own builder and runs its first frame.</summary>
+	protected void Load (string scene)
+	{
+		Host.LoadScene (scene);
+		Host.Frame ();
+	}
+
+	protected static bool Printed (string text) { return Host.printed.Exists (l => l.Contains (text)); }
+
+	/// <summary>Runs frames until the condition holds, failing after the given seconds of play.</summary>
+	protected static void Until (Func<bool> condition, float seconds, string what)
+	{
+		Assert.True (Host.RunUntil (condition, (int)(seconds * 60)), what);
+	}
+
+	public void Dispose ()
+	{
+		Host.Reset ();
+		Host.output = Console.Out;
+		File.Delete (prefs);
+	}
+}
