@@ -118,6 +118,7 @@ namespace UnityEngine
 	{
 		internal Vector2 pendingForce;
 		internal float pendingTorque;
+		internal float invMass, invInertia;
 
 		public Vector2 velocity;
 		public float angularVelocity;
@@ -136,6 +137,24 @@ namespace UnityEngine
 		}
 
 		public void AddTorque (float torque) { pendingTorque += torque; }
+
+		/// <summary>Inverse mass and rotational inertia (the mass spread over the first collider's shape, as Box2D computes it).</summary>
+		internal void PrepareMass ()
+		{
+			invMass = mass > 0 ? 1 / mass : 0;
+			float inertia = mass * 0.125f;
+			CircleCollider2D circle = GetComponent<CircleCollider2D> ();
+			BoxCollider2D box = GetComponent<BoxCollider2D> ();
+			if (circle != null) {
+				float r = circle.WorldRadius;
+				inertia = mass * (r * r / 2 + circle.center.sqrMagnitude);
+			} else if (box != null) {
+				Vector3 s = transform.lossyScale;
+				float w = box.size.x * s.x, h = box.size.y * s.y;
+				inertia = mass * ((w * w + h * h) / 12 + box.center.sqrMagnitude);
+			}
+			invInertia = inertia > 0 ? 1 / inertia : 0;
+		}
 	}
 
 	public class Collision2D
