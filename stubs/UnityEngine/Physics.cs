@@ -75,7 +75,15 @@ namespace UnityEngine
 		public PhysicsMaterial2D sharedMaterial;
 		public bool isTrigger;
 
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D> (); } }
+		public Rigidbody2D attachedRigidbody {
+			get {
+				for (Transform t = transform; t != null; t = t.parent) {
+					Rigidbody2D body = t.GetComponent<Rigidbody2D> ();
+					if (body != null) return body;
+				}
+				return null;
+			}
+		}
 
 		/// <summary>Whether a world point lies inside the collider's shape in the xy plane.</summary>
 		internal virtual bool Contains (Vector2 point) { return false; }

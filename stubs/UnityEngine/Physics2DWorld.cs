@@ -252,6 +252,8 @@ namespace UnityEngine
 				relativeVelocity = relativeVelocity
 			};
 			Host.SendToObject (self.gameObject, message, collision);
+			Rigidbody2D body = self.attachedRigidbody;
+			if (body != null && body.gameObject != self.gameObject) Host.SendToObject (body.gameObject, message, collision);
 		}
 	}
 }
