@@ -75,7 +75,15 @@ namespace UnityEngine
 		public PhysicsMaterial2D sharedMaterial;
 		public bool isTrigger;
 
-		public Rigidbody2D attachedRigidbody { get { return GetComponent<Rigidbody2D> (); } }
+		public Rigidbody2D attachedRigidbody {
+			get {
+				for (Transform t = transform; t != null; t = t.parent) {
+					Rigidbody2D body = t.GetComponent<Rigidbody2D> ();
+					if (body != null) return body;
+				}
+				return null;
+			}
+		}
 
 		/// <summary>Whether a world point lies inside the collider's shape in the xy plane.</summary>
 		internal virtual bool Contains (Vector2 point) { return false; }
@@ -118,6 +126,7 @@ namespace UnityEngine
 	{
 		internal Vector2 pendingForce;
 		internal float pendingTorque;
+		internal float invMass, invInertia;
 
 		public Vector2 velocity;
 		public float angularVelocity;
@@ -136,6 +145,24 @@ namespace UnityEngine
 		}
 
 		public void AddTorque (float torque) { pendingTorque += torque; }
+
+		/// <summary>Inverse mass and rotational inertia (the mass spread over the first collider's shape, as Box2D computes it).</summary>
+		internal void PrepareMass ()
+		{
+			invMass = mass > 0 ? 1 / mass : 0;
+			float inertia = mass * 0.125f;
+			CircleCollider2D circle = GetComponent<CircleCollider2D> ();
+			BoxCollider2D box = GetComponent<BoxCollider2D> ();
+			if (circle != null) {
+				float r = circle.WorldRadius;
+				inertia = mass * (r * r / 2 + circle.center.sqrMagnitude);
+			} else if (box != null) {
+				Vector3 s = transform.lossyScale;
+				float w = box.size.x * s.x, h = box.size.y * s.y;
+				inertia = mass * ((w * w + h * h) / 12 + box.center.sqrMagnitude);
+			}
+			invInertia = inertia > 0 ? 1 / inertia : 0;
+		}
 	}
 
 	public class Collision2D
