@@ -112,7 +112,8 @@ namespace UnityEngine
 			}
 			if (!outer) return;
 			foreach (GameObject go in objects.ToArray ())
-				if (go.activeInHierarchy) Activated (go, false);
+				foreach (Component c in go.components.ToArray ())
+					if (!c.destroyed && go.activeInHierarchy && !(c is MonoBehaviour ? ((MonoBehaviour)c).awoken : c.engineAwoken)) Awaken (c, true);
 		}
 
 		/// <summary>Fresh engine state for a test: no objects, time at zero, no input, nothing printed.</summary>
@@ -310,15 +311,13 @@ namespace UnityEngine
 			if (enable && mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Send (mb, "OnEnable");
 		}
 
-		internal static void Activated (GameObject go) { if (!building) Activated (go, true); }
-
-		static void Activated (GameObject go, bool withChildren)
+		internal static void Activated (GameObject go)
 		{
+			if (building) return;
 			foreach (Component c in go.components.ToArray ())
 				if (!c.destroyed && go.activeInHierarchy) Awaken (c, true);
-			if (!withChildren) return;
 			foreach (Transform child in go.transform.children.ToArray ())
-				if (child.gameObject.activeSelf) Activated (child.gameObject, true);
+				if (child.gameObject.activeSelf) Activated (child.gameObject);
 		}
 
 		internal static void Deactivating (GameObject go)
