@@ -18,6 +18,7 @@ public static class Driver
 		case "click": Click (arg); break;
 		case "tap": Tap (); break;
 		case "rclick": RightClick (); break;
+		case "guiclick": GuiClick (arg); break;
 		case "key": Key (arg); break;
 		case "wait": Host.Run (float.Parse (arg, CultureInfo.InvariantCulture)); break;
 		case "show": Show (); break;
@@ -46,6 +47,13 @@ public static class Driver
 	public static void Tap ()
 	{
 		Press (FreePoint (), 0);
+	}
+
+	/// <summary>Presses and releases at a point given in GUI pixels ("X Y", origin top left), as on a window's button.</summary>
+	public static void GuiClick (string xy)
+	{
+		string[] p = xy.Split (new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		Press (new Vector3 (float.Parse (p [0], CultureInfo.InvariantCulture), Screen.height - float.Parse (p [1], CultureInfo.InvariantCulture), 0), 0);
 	}
 
 	public static void RightClick ()

@@ -1,6 +1,6 @@
 // The start: does the Unity player's part for the game's scripts. It registers the scenes, loads the
 // first, runs the player loop in real time and reads one typed command a line from standard input
-// (click NAME, tap, rclick, key NAME, wait SECONDS, show, quit); what the engine prints goes to
+// (click NAME, tap, rclick, guiclick X Y, key NAME, wait SECONDS, show, quit); what the engine prints goes to
 // standard output.
 using System;
 using System.Collections.Concurrent;
