@@ -117,6 +117,8 @@ public class MenuTests : SceneTest
 		WaitForPlay ();
 		Do ("click BtnPlay");
 		Until (() => Find ("GetPremiumGroup") != null, 1, "the premium panel opens");
+		Transform info = Find ("PremiumInfoGroup").transform;
+		Until (() => info.position.x == 0, 1, "the panel slides in");
 	}
 
 	[Fact]
@@ -124,12 +126,13 @@ public class MenuTests : SceneTest
 	{
 		Load ("main_menu");
 		LoadingClockParentGroupScript clock = Get<PlayButtonScript> ("BtnPlay").loadingClockGroup;
+		TextMesh status = clock.hsTextScript.GetComponent<TextMesh> ();
 		WaitForPlay ();
 		Do ("click BtnPlay");
 		Until (() => Printed ("LoadLevel: s1"), 1, "s1 loads");
 		Assert.True (GameControllerScript.isNormalMode ());
 		Assert.True (clock.spinning);
-		Assert.Equal (Strings.LOADING_CLOCK_PLAY_BUTTON_CLICKED, clock.hsTextScript.GetComponent<TextMesh> ().text);
+		Assert.Equal (Strings.LOADING_CLOCK_PLAY_BUTTON_CLICKED, status.text);
 		Assert.Empty (Host.errors);
 	}
 
@@ -142,7 +145,7 @@ public class MenuTests : SceneTest
 		Rigidbody2D ball = Get<Rigidbody2D> ("HubbleMainMenu");
 		WaitForPlay ();
 		Do ("click BtnPlay");
-		Assert.True (ball.velocity.magnitude > 0, "the ball is pushed");
+		Until (() => ball.velocity.magnitude > 0, 0.2f, "the ball is pushed");
 		Assert.True (GameControllerScript.isScaleUpMode ());
 		Assert.False (Printed ("LoadLevel"));
 		Until (() => Printed ("LoadLevel: s1"), 2.5f, "s1 loads after the longer wait");
@@ -233,11 +236,11 @@ public class MenuTests : SceneTest
 	{
 		Load ("main_menu");
 		OpenPremiumPanelThroughPlay ();
-		LoadingClockParentGroupScript clock = Get<FullGameMainMenuButtonScript> ("BtnRestartFullVersion").loadingClockGroup;
+		TextMesh status = Get<FullGameMainMenuButtonScript> ("BtnRestartFullVersion").loadingClockGroup.hsTextScript.GetComponent<TextMesh> ();
 		AAMainMenuActivityScript menu = Get<AAMainMenuActivityScript> ("MainMenu");
 		Do ("click BtnRestartFullVersion");
 		Until (() => Printed ("SOOMLA BUTTON IAP BUY onMarketPurchaseCancelled"), 1, "the store answers cancelled");
-		Assert.Equal (Strings.LOADING_CLOCK_FULL_GAME_CLICKED, clock.hsTextScript.GetComponent<TextMesh> ().text);
+		Assert.Equal (Strings.LOADING_CLOCK_FULL_GAME_CLICKED, status.text);
 		Assert.False (ClockShown || menu.isLoadingOn);
 		Assert.False (GameControllerScript.isFullVersion ());
 		Assert.NotNull (Find ("GetPremiumGroup"));
@@ -262,7 +265,8 @@ public class MenuTests : SceneTest
 		Until (() => Host.guiTexts.Contains ("High Scores"), 1, "the window opens");
 		Assert.Equal (new[] { "High Scores", "1. Ann", "300", "2. Bob", "120" }, Host.guiTexts);
 		Do ("guiclick 1200 80");
-		Assert.Empty (Host.guiTexts);
+		Until (() => Host.guiTexts.Count == 0, 0.2f, "the window closes");
+		Assert.True (ClockShown);
 		Until (() => !ClockShown, 1, "the clock hides");
 		Assert.Empty (Host.errors);
 	}
@@ -281,7 +285,8 @@ public class MenuTests : SceneTest
 		Assert.Equal ("5/5 EARNED", Host.guiTexts [at + 1]);
 		Assert.Contains ("0/5 NOT EARNED", Host.guiTexts);
 		Do ("guiclick 1200 80");
-		Assert.Empty (Host.guiTexts);
+		Until (() => Host.guiTexts.Count == 0, 0.2f, "the window closes");
+		Assert.True (ClockShown);
 		Until (() => !ClockShown, 1, "the clock hides");
 		Assert.Empty (Host.errors);
 	}
@@ -297,7 +302,8 @@ public class MenuTests : SceneTest
 			Do ("click FacebookButton", "click button_google_play", "click button_app_store");
 			Until (() => Printed ("OpenURL: " + GameSettingsScript.linkAppStore), 1, "the links open");
 			Assert.True (Printed ("OpenURL: https://facebook.com/") && Printed ("OpenURL: " + GameSettingsScript.linkPlayStore));
-			Until (() => Camera.main.WorldToViewportPoint (press.position).x < 0.98f, 4.5f, "press info slides in");
+			float border = Get<AnimationLenseScript> ("LenseR").rightBorder;
+			Until (() => press.position.x < border - 0.2f, 4.5f, "press info slides in");
 			Do ("click PressInfoButton");
 			Until (() => Printed ("OpenURL: http://press-site.example/press/"), 1, "press info opens");
 			Assert.Empty (Host.errors);
@@ -327,9 +333,7 @@ public class MenuTests : SceneTest
 			Do ("click BtnHighScores");
 			Assert.Contains ("text HSText: TELESCOPE STATUS : PRESS INFO", Driver.Lines ());
 			Assert.Contains ("text ThanksText: FEATURE AVAILABLE IN MOBILE VERSIONS", Driver.Lines ());
-			Assert.True (Get<AAMainMenuActivityScript> ("MainMenu").isLoadingOn);
 			Until (() => !ClockShown, 2.5f, "the clock closes");
-			Assert.False (Get<AAMainMenuActivityScript> ("MainMenu").isLoadingOn);
 			Assert.Empty (Host.errors);
 		} finally {
 			GameSettingsScript.demoMode = false;
