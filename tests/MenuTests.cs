@@ -324,12 +324,12 @@ public class MenuTests : SceneTest
 		Host.Run (0.2f);
 		Assert.NotEqual (angle, dial.eulerAngles.z);
 		Assert.Contains ("text HSText: TELESCOPE STATUS : CONNECTING WITH EARTH ...", Driver.Lines ());
+		Until (() => Host.guiTexts.Count > 0, 1, "the window opens");
+		Do ("guiclick 1200 80");
+		Until (() => !ClockShown, 1, "the clock hides");
 
 		GameSettingsScript.demoMode = true;
 		try {
-			Load ("main_menu");
-			button = Find ("BtnHighScores").transform;
-			Until (() => Camera.main.WorldToViewportPoint (button.position).x > 0.02f, 3, "the button slides in");
 			Do ("click BtnHighScores");
 			Assert.Contains ("text HSText: TELESCOPE STATUS : PRESS INFO", Driver.Lines ());
 			Assert.Contains ("text ThanksText: FEATURE AVAILABLE IN MOBILE VERSIONS", Driver.Lines ());
