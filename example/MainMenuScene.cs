@@ -8,7 +8,8 @@ public static class MainMenuScene
 	{
 		Camera cam = Kit.Camera ("Main Camera", 0, 0, 5, "MainCamera");
 
-		// The menu's activity: music, back key. Added first so its Start finds GetPremiumButton before that hides itself in demo mode.
+		// The menu's activity (music, back key), added first: its Start finds GetPremiumButton before that hides itself
+		// in demo mode.
 		GameObject menu = Kit.Make ("MainMenu", null, 0, 0);
 		AAMainMenuActivityScript activity = menu.AddComponent<AAMainMenuActivityScript> ();
 		menu.AddComponent<MainMenuScript> ();
@@ -50,7 +51,9 @@ public static class MainMenuScene
 		achievementsButton.loadingClockGroup = clock;
 		achievementsButton.mainMenuActivityScript = activity;
 
-		GameObject sound = TwoStateButton ("BtnSound", null, -5.2f, -4, 1, 1);
+		GameObject left = Kit.Make ("LeftGroup", null, 0, 0);
+		left.AddComponent<LeftGroupMainMenuScript> ();
+		GameObject sound = TwoStateButton ("BtnSound", left.transform, -5.2f, -4, 1, 1);
 		SoundButtonScript soundButton = sound.AddComponent<SoundButtonScript> ();
 		soundButton.camera = cam;
 		soundButton.spriteSoundOn = Kit.Blank (1, 1);
@@ -60,7 +63,7 @@ public static class MainMenuScene
 		soundButton.animationLenseScript = lenseL;
 		lenseL.soundButtonScript = soundButton;
 
-		GameObject facebook = TwoStateButton ("FacebookButton", null, -5.2f, 4, 1, 1);
+		GameObject facebook = TwoStateButton ("FacebookButton", left.transform, -5.2f, 4, 1, 1);
 		FacebookFanpageButtonScript facebookButton = facebook.AddComponent<FacebookFanpageButtonScript> ();
 		SetStates (facebook, s => facebookButton.spriteStateClicked = s, s => facebookButton.spriteStateIdle = s);
 		facebookButton.camera = cam;
@@ -135,7 +138,6 @@ public static class MainMenuScene
 		appStore.AddComponent<AppStoreButtonScript> ().camera = cam;
 
 		// Top right: get premium (free version) or press info (demo mode), both slide in from the right.
-		AnimationPremiumInfoGroupScript premiumInfo;
 		GameObject getPremium = TwoStateButton ("GetPremiumButton", null, 10.528919f, 4.137148f, 1.6f, 1, 30);
 		GetPremiumButtonScript getPremiumButton = getPremium.AddComponent<GetPremiumButtonScript> ();
 		SetStates (getPremium, s => getPremiumButton.spriteStateClicked = s, s => getPremiumButton.spriteStateIdle = s);
@@ -155,7 +157,7 @@ public static class MainMenuScene
 
 		// The premium panel: its info group waits right of the screen and slides in; closing slides it out and hides the group.
 		GameObject info = Kit.Make ("PremiumInfoGroup", premiumGroup.transform, 15, 0);
-		premiumInfo = info.AddComponent<AnimationPremiumInfoGroupScript> ();
+		AnimationPremiumInfoGroupScript premiumInfo = info.AddComponent<AnimationPremiumInfoGroupScript> ();
 		premiumInfo.toX = 0;
 		premiumInfo.toY = 0;
 		getPremiumButton.animationPremiumInfoGroupScript = premiumInfo;
@@ -164,6 +166,7 @@ public static class MainMenuScene
 		Kit.Art (panel, 12, 7);
 		panel.AddComponent<BoxCollider2D> ().size = new Vector2 (12, 7);
 		Kit.Box (panel, 12, 7);
+		Kit.Text (Kit.Make ("PremiumInfoText", info.transform, 0, 2.4f, -2.2f), "GET PREMIUM");
 
 		GameObject fullGame = PanelButton ("BtnAdsFullGame", info.transform, -3.5f, 0.5f);
 		BtnAdsFullGameScript fullGameButton = fullGame.AddComponent<BtnAdsFullGameScript> ();
