@@ -153,12 +153,14 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void PlayInNyanCatModeOpensThePremiumPanelInTheFreeVersion ()
+	public void PlayInNyanCatModeOpensThePremiumPanelInTheFreeVersionAndEscapeClosesIt ()
 	{
 		Load ("main_menu");
 		OpenPremiumPanelThroughPlay ();
 		Assert.True (GameControllerScript.isNormalMode ());
-		Host.Run (0.5f);
+		Do ("key Escape");
+		Assert.False (Host.quit);
+		Until (() => Find ("GetPremiumGroup") == null, 1, "Escape closes the panel instead of quitting");
 		Assert.False (Printed ("LoadLevel"));
 		Assert.Empty (Host.errors);
 	}
