@@ -1,4 +1,5 @@
-// Stand-in for the Soomla store (billing, answers unpaid): buying always ends cancelled, and an
+// Stand-in for the Soomla store (billing, answers unpaid): buying always ends cancelled a frame later, as a
+// market answers after the call, and an
 // item is owned only when a test marked it so.
 using System.Collections.Generic;
 
@@ -9,12 +10,12 @@ namespace Soomla
 		static readonly Dictionary<string, PurchasableVirtualItem> items = new Dictionary<string, PurchasableVirtualItem> ();
 		static readonly HashSet<string> owned = new HashSet<string> ();
 
-		/// <summary>Starts a market purchase of the item, which the stand-in market cancels at once.</summary>
+		/// <summary>Starts a market purchase of the item, which the stand-in market cancels on the next frame.</summary>
 		public static void BuyItem (string itemId)
 		{
 			PurchasableVirtualItem item = GetItem (itemId);
 			Events.OnMarketPurchaseStarted (item);
-			Events.OnMarketPurchaseCancelled (item);
+			UnityEngine.Host.NextFrame (() => Events.OnMarketPurchaseCancelled (item));
 		}
 
 		/// <summary>False unless a test marked the item owned with SetOwnedForTests.</summary>

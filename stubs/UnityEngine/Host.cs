@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine> ();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>> ();
+		static readonly List<Action> nextFrame = new List<Action> ();
 		static readonly List<Tuple<MonoBehaviour, string, float>> invokes = new List<Tuple<MonoBehaviour, string, float>> ();
 		static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>> ();
 		static readonly Dictionary<Type, Dictionary<string, List<MethodInfo>>> methodCache = new Dictionary<Type, Dictionary<string, List<MethodInfo>>> ();
@@ -128,6 +129,7 @@ namespace UnityEngine
 			coroutines.Clear ();
 			destroyQueue.Clear ();
 			invokes.Clear ();
+			nextFrame.Clear ();
 			printed.Clear ();
 			errors.Clear ();
 			guiTexts.Clear ();
@@ -177,6 +179,15 @@ namespace UnityEngine
 		static void Step (float dt)
 		{
 			Time.BeginFrame (dt, (float)clock.Elapsed.TotalSeconds);
+			Action[] later = nextFrame.ToArray ();
+			nextFrame.Clear ();
+			foreach (Action a in later) {
+				try {
+					a ();
+				} catch (Exception e) {
+					ReportException (e);
+				}
+			}
 			RunStarts ();
 			if (Time.timeScale > 0 && Time.fixedDeltaTime > 0) {
 				if (Time.time - Time.fixedTime > 0.34f) Time.fixedTime = Time.time - 0.34f;
@@ -452,6 +463,9 @@ namespace UnityEngine
 			}
 			coroutines.RemoveAll (c => c.done);
 		}
+
+		/// <summary>For the outside stand-ins that answer later, as a remote service does: runs at the start of the next frame.</summary>
+		internal static void NextFrame (Action action) { nextFrame.Add (action); }
 
 		internal static void Invoke (MonoBehaviour mb, string methodName, float delay)
 		{
