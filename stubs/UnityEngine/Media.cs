@@ -66,6 +66,8 @@ namespace UnityEngine
 		}
 	}
 
+	public class ParticleSystemRenderer : Renderer { }
+
 	public class ParticleSystem : Component
 	{
 		readonly List<float> deaths = new List<float> ();
