@@ -6,10 +6,9 @@ public static partial class GameScene
 {
 	static void BuildMenus ()
 	{
-		GameControllerScript controller = Script<GameControllerScript> ();
-		Camera hud = HudCamera ();
+		Camera hud = hudCamera;
 		Transform hudT = hud.transform;
-		Transform hubble = GameObject.FindGameObjectWithTag ("Player").transform;
+		Transform ball = hubble.transform;
 
 		// The loading clock, nearest the camera, hidden until a store call shows it.
 		GameObject clockGroup = Kit.Make ("LoadingClockGroup", hudT, 0, 0, 1);
@@ -31,14 +30,14 @@ public static partial class GameScene
 		PauseButtonScript pause = btnPause.AddComponent<PauseButtonScript> ();
 		Sprites (btnPause, out pause.spriteStateIdle, out pause.spriteStateClicked);
 		pause.camera = hud;
-		pause.hubble = hubble;
+		pause.hubble = ball;
 		pause.gameControllerScript = controller;
 
 		GameObject btnRestart = HudButton ("BtnRestart", hudT, 7.4f, -3.6f, 5, 1.2f, 1.2f);
 		RestartButtonScript restart = btnRestart.AddComponent<RestartButtonScript> ();
 		Sprites (btnRestart, out restart.spriteStateIdle, out restart.spriteStateClicked);
 		restart.camera = hud;
-		restart.hubble = hubble;
+		restart.hubble = ball;
 		restart.gameControllerScript = controller;
 
 		// The pause group: continue, rate (full version) or buy (free version), exit.
@@ -180,16 +179,12 @@ public static partial class GameScene
 		controller.hsText = hsTextMesh;
 		controller.restartGroup = restartGroup;
 		controller.moreGamesRestartGroupButtonScript = moreGamesScript;
-		if (controller.audioHighScore == null) controller.audioHighScore = Kit.Clip ("HighScore", 1);
-		if (controller.GetComponent<AudioSource> () == null) controller.gameObject.AddComponent<AudioSource> ();
 		pause.pauseGroup = pauseGroup;
 		pause.restartGroup = restartGroup;
 		restart.restartGroup = restartGroup;
-		foreach (HubbleScriptC h in Scripts<HubbleScriptC> ()) {
-			h.restartButtonScript = restart;
-			h.highScoreGroup = hsGroup;
-		}
-		foreach (MatrixButtonScript m in Scripts<MatrixButtonScript> ()) m.restartButtonScript = restart;
+		hubble.restartButtonScript = restart;
+		hubble.highScoreGroup = hsGroup;
+		matrixButton.restartButtonScript = restart;
 
 		clockGroup.SetActive (false);
 		pauseGroup.SetActive (false);
@@ -221,26 +216,5 @@ public static partial class GameScene
 		Kit.Text (go, text);
 		go.SetActive (false);
 		return go;
-	}
-
-	/// <summary>The camera the HUD follows the ball with, else the main camera.</summary>
-	static Camera HudCamera ()
-	{
-		HUDCameraScript hud = Script<HUDCameraScript> ();
-		return hud != null ? hud.GetComponent<Camera> () : Camera.main;
-	}
-
-	static T Script<T> () where T : Component
-	{
-		foreach (T t in Scripts<T> ()) return t;
-		return null;
-	}
-
-	static System.Collections.Generic.IEnumerable<T> Scripts<T> () where T : Component
-	{
-		foreach (GameObject go in Host.AllObjects) {
-			T t = go.GetComponent<T> ();
-			if (t != null) yield return t;
-		}
 	}
 }

@@ -18,9 +18,11 @@ public class GameMenuTests : SceneTest, IDisposable
 		base.Dispose ();
 	}
 
-	/// <summary>Starts s1 as the menu's play button leaves it: normal mode, given full version and restart count.</summary>
-	void Play (bool full = false, int restarts = 0)
+	/// <summary>Starts s1 as the menu's play button leaves it: normal mode, a record the flight won't beat unless
+	/// given, the full version and restart count.</summary>
+	void Play (bool full = false, int restarts = 0, int record = 100000)
 	{
+		GameControllerScript.saveHighScore (record);
 		GameControllerScript.saveNormalMode (1);
 		GameControllerScript.saveFullVersion (full ? 1 : 0);
 		GameControllerScript.saveRestartCounter (restarts);
@@ -155,7 +157,7 @@ public class GameMenuTests : SceneTest, IDisposable
 	[Fact]
 	public void RestartWithANewRecordShowsTheHighScoreScreenAndBlocksPause ()
 	{
-		Play ();
+		Play (record: 0);
 		NewRecord (42);
 		Assert.Equal ("42", Text ("HsText"));
 		Assert.Equal (42, GameControllerScript.getHighScore ());
@@ -173,7 +175,7 @@ public class GameMenuTests : SceneTest, IDisposable
 	[Fact]
 	public void HighScoreContinueUnlocksASecretLevelAndItsButtonPlaysIt ()
 	{
-		Play ();
+		Play (record: 0);
 		NewRecord (120);
 		Click ("BtnContinueHS");
 		Assert.True (Active ("BtnSecretLevelHS"), "the secret-level button shows");
@@ -189,7 +191,7 @@ public class GameMenuTests : SceneTest, IDisposable
 	public void EachContinueUnlocksOneSecretLevelLowestFirstThenPlaysNormally ()
 	{
 		Func<bool>[] modes = { GameControllerScript.isScaleUpMode, GameControllerScript.isNyanCatMode, GameControllerScript.isSlowMotionMode };
-		Play ();
+		Play (record: 0);
 		NewRecord (250);
 		for (int level = 0; level < 3; level++) {
 			Click ("BtnContinueHS");
@@ -208,7 +210,7 @@ public class GameMenuTests : SceneTest, IDisposable
 	public void ShareHighScorePostsAScreenshotToFacebook ()
 	{
 		FB.ResetForTests ();
-		Play ();
+		Play (record: 0);
 		NewRecord (30);
 		Click ("BtnShareHS");
 		Until (() => Text ("HsTextSocialStatus") == "Posted on Facebook Wall!", 2, "the post succeeds");
