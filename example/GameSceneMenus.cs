@@ -44,6 +44,7 @@ public static partial class GameScene
 		GameObject pauseGroup = Kit.Make ("PauseGroup", hudT, 0, 0, 4);
 		Kit.Art (pauseGroup, 8, 6);
 		PauseGroupScript pauseGroupScript = pauseGroup.AddComponent<PauseGroupScript> ();
+		Kit.Text (Kit.Make ("PauseTitle", pauseGroup.transform, 0, 2.6f, -0.1f), "PAUSE");
 		GameObject pauseContinue = HudButton ("BtnPauseContinue", pauseGroup.transform, 0, 1.8f, -0.1f, 3, 0.8f);
 		ContinuePauseButtonScript cont = pauseContinue.AddComponent<ContinuePauseButtonScript> ();
 		Sprites (pauseContinue, out cont.spriteStateIdle, out cont.spriteStateClicked);
@@ -78,6 +79,7 @@ public static partial class GameScene
 		Kit.Art (restartGroup, 8, 6);
 		RestartGroupButtonScript restartGroupScript = restartGroup.AddComponent<RestartGroupButtonScript> ();
 		restartGroupScript.restartButtonScript = restart;
+		Kit.Text (Kit.Make ("RestartTitle", restartGroup.transform, 0, 2.6f, -0.1f), "GET THE FULL VERSION");
 		GameObject adContinue = HudButton ("BtnRestartAdContinue", restartGroup.transform, 0, 1.8f, -0.1f, 3, 0.8f);
 		ContinueRestartGroupButtonScript adContinueScript = adContinue.AddComponent<ContinueRestartGroupButtonScript> ();
 		Sprites (adContinue, out adContinueScript.spriteStateIdle, out adContinueScript.spriteStateClicked);
@@ -122,6 +124,7 @@ public static partial class GameScene
 		// The high-score screen: the score, continue, the secret level once unlocked, share, the status line.
 		GameObject hsGroup = Kit.Make ("HighScoreGroup", hudT, 0, 0, 2);
 		Kit.Art (hsGroup, 9, 6.5f);
+		Kit.Text (Kit.Make ("HsTitle", hsGroup.transform, 0, 2.2f, -0.1f), "NEW HIGH SCORE");
 		GameObject hsText = Kit.Make ("HsText", hsGroup.transform, 0, 1.2f, -0.1f);
 		TextMesh hsTextMesh = Kit.Text (hsText, "0");
 		hsText.AddComponent<HSTextScrip> ();
