@@ -25,6 +25,7 @@ public static partial class GameScene
 		GameObject sky = Kit.Make ("Background", mainCamera.transform, 0, 0, 40);
 		Kit.Art (sky, 48, 28);
 
+		BuildTexts (hud);
 		GameObject floor = BuildFloor ();
 		GameObject ball = BuildHubble (floor.transform);
 
@@ -145,7 +146,8 @@ public static partial class GameScene
 		return ball;
 	}
 
-	static void BuildHud (Transform hud, Transform ball, Transform sky)
+	/// <summary>The HUD texts; built before the ball, whose Start resets the bonus text that BonusTextScript.Start finds.</summary>
+	static void BuildTexts (Transform hud)
 	{
 		GameObject distance = Kit.Make ("DistanceText", hud, -4, 4.2f, 10);
 		distance.tag = "Distance";
@@ -157,7 +159,10 @@ public static partial class GameScene
 		bonus.AddComponent<BonusTextScript> ();
 		Effect ("CFXM_SmokeExplosionBonus", bonus.transform, 0, 0);
 		Effect ("CFXM_Text_HS", bonus.transform, 0, 0);
+	}
 
+	static void BuildHud (Transform hud, Transform ball, Transform sky)
+	{
 		Kit.Art (Kit.Make ("LenseL", hud, -8.4f, 0, 10), 1, 10);
 		Kit.Art (Kit.Make ("LenseR", hud, 8.4f, 0, 10), 1, 10);
 
