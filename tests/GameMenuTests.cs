@@ -7,13 +7,12 @@ using Xunit;
 
 public class GameMenuTests : SceneTest, IDisposable
 {
-	readonly bool isIOS = GameSettingsScript.isIOS, isFB = GameSettingsScript.isFB, demoMode = GameSettingsScript.demoMode;
+	readonly bool isIOS = GameSettingsScript.isIOS, isFB = GameSettingsScript.isFB;
 
 	public new void Dispose ()
 	{
 		GameSettingsScript.isIOS = isIOS;
 		GameSettingsScript.isFB = isFB;
-		GameSettingsScript.demoMode = demoMode;
 		AudioListener.pause = false;
 		base.Dispose ();
 	}
