@@ -47,6 +47,7 @@ public static partial class GameScene
 		BuildEffects (ball.transform);
 
 		GameObject border = Kit.Make ("LeftBorder", null, -9.4f, 0);
+		border.AddComponent<Rigidbody2D> ().isKinematic = true;
 		border.AddComponent<BoxCollider2D> ().size = new Vector2 (1, 60);
 		border.AddComponent<LeftBorderScript> ().gameControllerScript = controller;
 
