@@ -5,10 +5,10 @@ using Xunit;
 
 public class GameTests : SceneTest
 {
-	public GameTests () { GameScratchUi.Register (); }
-
 	static Transform Ball { get { return GameObject.Find ("Hubble").transform; } }
 	static string Text (string name) { return GameObject.Find (name).GetComponent<TextMesh> ().text; }
+
+	static string Title () { return GameObject.FindGameObjectWithTag ("SecretLevelTitleText").GetComponent<TextMesh> ().text; }
 
 	static void NoErrors () { Assert.True (Host.errors.Count == 0, string.Join ("\n", Host.errors)); }
 
@@ -130,6 +130,7 @@ public class GameTests : SceneTest
 		LogoBubblesGroupScript.setHubbleGrowMode ();
 		Load ("s1");
 		Assert.True (Achievements.wasSecretLevelBaloonUnlocked ());
+		Assert.Contains ("BALOON", Title ());
 		Ball.localScale = new Vector3 (50, 50, 50);
 		Host.Run (0.1f);
 		Assert.True (Achievements.wasSecretLevelBaloonPassed ());
@@ -137,6 +138,7 @@ public class GameTests : SceneTest
 		LogoBubblesGroupScript.setNyanCatMode ();
 		Load ("s1");
 		Assert.True (Achievements.wasSecretLevelNyanCatUnlocked ());
+		Assert.Contains ("NYAN CAT", Title ());
 		Assert.Same (GameScene.hubble.nyanSprite, Ball.GetComponent<SpriteRenderer> ().sprite);
 		Ball.position = new Vector3 (Ball.position.x, 40, 0);
 		Ball.rigidbody2D.velocity = new Vector2 (5, -0.5f);
@@ -146,6 +148,7 @@ public class GameTests : SceneTest
 		LogoBubblesGroupScript.setSlowMotionMode ();
 		Load ("s1");
 		Assert.True (Achievements.wasSecretLevelTimeWarpUnlocked ());
+		Assert.Contains ("INFINITE TIME WARP", Title ());
 		Assert.Equal (1, GameScene.matrixButton.matrixGauge);
 		Ball.position = new Vector3 (1500, 0, 0);
 		Host.Run (0.1f);
