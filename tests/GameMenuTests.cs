@@ -274,4 +274,20 @@ public class GameMenuTests : SceneTest, IDisposable
 		Assert.False (GameControllerScript.isFullVersion (), "a cancel takes it back");
 		Assert.Empty (Host.errors);
 	}
+
+	[Fact]
+	public void ThankYouMessageClosesTheClockAfterFourSecondsThenRestarts ()
+	{
+		Play ();
+		LoadingClockParentGroupScript clock = Host.AllObjects.First (o => o.name == "LoadingClockGroup").GetComponent<LoadingClockParentGroupScript> ();
+		clock.showLoadingClock ();
+		clock.showThankYouMessageThenClose (true);
+		Assert.True (clock.spinning && Active ("ThanksText"));
+		Assert.Equal ("TELESCOPE STATUS : SUCCESS", Text ("LoadingClockText"));
+		Host.Run (3.5f);
+		Assert.True (Active ("LoadingClockGroup"), "the message stays up four seconds");
+		Loads (() => Until (() => !Active ("LoadingClockGroup"), 1, "the clock closes"));
+		Assert.False (clock.spinning);
+		Assert.Empty (Host.errors);
+	}
 }
