@@ -46,10 +46,7 @@ namespace UnityEngine
 
 	public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public static class Application
 	{
@@ -102,7 +99,6 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 
 		public static Touch GetTouch (int index) { throw new ArgumentException ("Index out of bounds."); }
-		public static bool GetMouseButton (int button) { return buttonHeld [button]; }
 		public static bool GetMouseButtonDown (int button) { return buttonDown [button]; }
 		public static bool GetMouseButtonUp (int button) { return buttonUp [button]; }
 		public static bool GetKey (string name) { return keysHeld.Contains (name.ToLowerInvariant ()); }
@@ -136,7 +132,6 @@ namespace UnityEngine
 	{
 		public static void Log (object message) { Host.Print (message == null ? "Null" : message.ToString ()); }
 		public static void LogError (object message) { Host.Print ("Error: " + message); }
-		public static void LogWarning (object message) { Host.Print ("Warning: " + message); }
 		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
 	}
 

@@ -59,8 +59,6 @@ namespace UnityEngine
 			scenes.Add (new KeyValuePair<string, Action> (name, build));
 		}
 
-		public static IEnumerable<string> SceneNames { get { foreach (var s in scenes) yield return s.Key; } }
-
 		internal static void RequestLoad (string name)
 		{
 			int index = scenes.FindIndex (s => s.Key == name);
@@ -202,6 +200,7 @@ namespace UnityEngine
 				Time.fixedTime = Time.time;
 			}
 			RunStarts ();
+			if (Time.frameCount == 1) Broadcast ("OnApplicationFocus", true);
 			SendAll ("Update");
 			RunInvokes ();
 			ResumeCoroutines (false);
@@ -288,8 +287,8 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Sends a message to every active behaviour in the scene (OnApplicationFocus and the like).</summary>
-		public static void Broadcast (string message, object arg = null)
+		/// <summary>Sends a message to every active behaviour in the scene.</summary>
+		static void Broadcast (string message, object arg = null)
 		{
 			foreach (MonoBehaviour mb in behaviours.ToArray ())
 				if (mb.awoken && !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy) Send (mb, message, arg);

@@ -84,7 +84,6 @@ namespace UnityEngine
 
 		public bool isPlaying { get; private set; }
 		public bool isStopped { get { return !isPlaying; } }
-		public int particleCount { get { return deaths.Count; } }
 
 		internal override void EngineAwake () { if (playOnAwake) Play (); }
 

@@ -90,8 +90,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag (string other) { return tag == other; }
-
 		public T AddComponent<T> () where T : Component, new () { return (T)AddComponent (typeof (T)); }
 
 		public Component AddComponent (Type type)
@@ -177,13 +175,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag (string tag) { return FindGameObjectWithTag (tag); }
-
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			return Host.objects.FindAll (go => go.tag == tag && go.activeInHierarchy).ToArray ();
-		}
-
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public Renderer renderer { get { return GetComponent<Renderer> (); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D> (); } }
@@ -213,7 +204,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T> () where T : class { return owner.GetComponentInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> () where T : class { return owner.GetComponentsInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) where T : class { return owner.GetComponentsInChildren<T> (includeInactive); }
-		public bool CompareTag (string other) { return owner.tag == other; }
 
 		public AudioSource audio { get { return owner.audio; } }
 		public Renderer renderer { get { return owner.renderer; } }
@@ -238,8 +228,6 @@ namespace UnityEngine
 				if (mb != null && value && mb.awoken && gameObject.activeInHierarchy) Host.Send (mb, "OnEnable");
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledFlag && gameObject.activeInHierarchy; } }
 	}
 
 	public sealed class Coroutine
@@ -290,15 +278,7 @@ namespace UnityEngine
 				if (c.owner == (object)this && c.methodName == methodName) c.done = true;
 		}
 
-		public void StopAllCoroutines ()
-		{
-			foreach (Coroutine c in Host.coroutines)
-				if (c.owner == (object)this) c.done = true;
-		}
-
 		public void Invoke (string methodName, float time) { Host.Invoke (this, methodName, time); }
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public sealed class Transform : Component, IEnumerable
@@ -355,7 +335,6 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator () { return new List<Transform> (children).GetEnumerator (); }
 
 		public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
-		public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; } }
 		public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
 
 		public Vector3 lossyScale {

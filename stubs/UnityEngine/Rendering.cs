@@ -140,10 +140,8 @@ namespace UnityEngine
 		public Material material;
 		public int sortingLayerID;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
 
 		public Material sharedMaterial { get { return material; } set { material = value; } }
-		public bool isVisible { get { return visible; } }
 
 		/// <summary>The renderer's size in its own space before scale; a unit square unless a sprite says otherwise.</summary>
 		internal virtual Bounds LocalBounds { get { return new Bounds (Vector3.zero, new Vector3 (1, 1, 0.2f)); } }
