@@ -12,18 +12,7 @@ public static partial class GameScene
 
 		// The loading clock, nearest the camera, hidden until a store call shows it.
 		GameObject clockGroup = Kit.Make ("LoadingClockGroup", hudT, 0, 0, 1);
-		Kit.Art (clockGroup, 9, 6);
-		LoadingClockParentGroupScript clock = clockGroup.AddComponent<LoadingClockParentGroupScript> ();
-		GameObject clockHand = Kit.Make ("LoadingClock", clockGroup.transform, 0, 0.8f, -0.1f);
-		Kit.Art (clockHand, 1.5f, 1.5f);
-		clockHand.AddComponent<LoadingClockGroupScript> ().loadingClockParent = clock;
-		GameObject clockText = Kit.Make ("LoadingClockText", clockGroup.transform, 0, -0.6f, -0.1f);
-		Kit.Text (clockText, "");
-		clock.hsTextScript = clockText.AddComponent<HSTextScrip> ();
-		clock.thanksText = Kit.Make ("ThanksText", clockGroup.transform, 0, -1.4f, -0.1f);
-		Kit.Text (clock.thanksText, "THANK YOU!");
-		clock.haveFunText = Kit.Make ("HaveFunText", clockGroup.transform, 0, -2.1f, -0.1f);
-		Kit.Text (clock.haveFunText, "HAVE FUN!");
+		LoadingClockParentGroupScript clock = Kit.LoadingClock (clockGroup);
 
 		// In-game buttons at the right border.
 		GameObject btnPause = HudButton ("BtnPause", hudT, 7.9f, 4.1f, 5, 0.9f, 0.9f);

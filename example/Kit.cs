@@ -61,6 +61,24 @@ public static class Kit
 		return mesh;
 	}
 
+	/// <summary>The loading clock on its group: a panel, the spinning dial, the telescope status text and two message lines.</summary>
+	public static LoadingClockParentGroupScript LoadingClock (GameObject group)
+	{
+		Art (group, 8, 4);
+		LoadingClockParentGroupScript clock = group.AddComponent<LoadingClockParentGroupScript> ();
+		GameObject dial = Make ("LoadingClock", group.transform, 0, 0.6f, -0.1f);
+		Art (dial, 1.5f, 1.5f);
+		dial.AddComponent<LoadingClockGroupScript> ().loadingClockParent = clock;
+		GameObject status = Make ("HSText", group.transform, 0, -0.6f, -0.2f);
+		Text (status, "TELESCOPE STATUS : CONNECTING WITH EARTH ...");
+		clock.hsTextScript = status.AddComponent<HSTextScrip> ();
+		clock.thanksText = Make ("ThanksText", group.transform, 0, -1.2f, -0.2f);
+		Text (clock.thanksText, "THANK YOU!");
+		clock.haveFunText = Make ("HaveFunText", group.transform, 0, -1.7f, -0.2f);
+		Text (clock.haveFunText, "HAVE FUN!");
+		return clock;
+	}
+
 	public static Camera Camera (string name, float x, float y, float size, string tag)
 	{
 		GameObject go = Make (name, null, x, y, -10);

@@ -25,7 +25,7 @@ public static class MainMenuScene
 		GameObject premiumGroup = Kit.Make ("GetPremiumGroup", null, 0, 0);
 		activity.getPremiumGroup = premiumGroup;
 		GameObject loadingClock = Kit.Make ("LoadingClockGroup", null, 0, 0, -4);
-		LoadingClockParentGroupScript clock = loadingClock.AddComponent<LoadingClockParentGroupScript> ();
+		LoadingClockParentGroupScript clock = Kit.LoadingClock (loadingClock);
 
 		// Left side: the plate under the high-score and achievement buttons, the sound and fan-page buttons.
 		GameObject podkladka = Kit.Make ("BtnHighPodkladka", null, -16, -0.8825358f);
@@ -201,17 +201,9 @@ public static class MainMenuScene
 		closeButton.getPremiumButtonScript = getPremiumButton;
 		closeButton.loadingClockGroup = loadingClock;
 
-		// The loading clock: a panel with the spinning clock, the telescope status and two message lines.
-		Kit.Art (loadingClock, 8, 4);
 		clock.mainMenuActivityScript = activity;
-		GameObject dial = Kit.Make ("LoadingClock", loadingClock.transform, 0, 0.6f, -0.1f);
-		Kit.Art (dial, 1.5f, 1.5f);
-		dial.AddComponent<LoadingClockGroupScript> ().loadingClockParent = clock;
-		GameObject status = Kit.Make ("HSText", loadingClock.transform, 0, -0.6f, -0.2f);
-		Kit.Text (status, "TELESCOPE STATUS : CONNECTING WITH EARTH ...");
-		clock.hsTextScript = status.AddComponent<HSTextScrip> ();
-		clock.thanksText = Message ("ThanksText", loadingClock.transform, -1.2f, "THANK YOU!");
-		clock.haveFunText = Message ("HaveFunText", loadingClock.transform, -1.7f, "HAVE FUN!");
+		clock.thanksText.AddComponent<HsTextSocialStatus> ();
+		clock.haveFunText.AddComponent<HsTextSocialStatus> ();
 
 		// The friends' high scores window and the achievements manager (kept across scenes).
 		GameObject hsWindow = Kit.Make ("HighScoresFB", null, 0, 0);
@@ -281,13 +273,5 @@ public static class MainMenuScene
 		pop.tweenTime = time;
 		SetPops (c => pop.audioPop1 = c, c => pop.audioPop2 = c, c => pop.audioPop3 = c, c => pop.audioPop4 = c);
 		return pop;
-	}
-
-	static GameObject Message (string name, Transform parent, float y, string text)
-	{
-		GameObject go = Kit.Make (name, parent, 0, y, -0.2f);
-		Kit.Text (go, text);
-		go.AddComponent<HsTextSocialStatus> ();
-		return go;
 	}
 }

@@ -146,7 +146,7 @@ public class GameMenuTests : SceneTest, IDisposable
 		try {
 			Click ("BtnRestoreIOS");
 			Until (() => GameControllerScript.isFullVersion (), 2, "restore finds the full version");
-			Assert.True (Active ("ThanksText") && Text ("LoadingClockText") == "TELESCOPE STATUS : SUCCESS");
+			Assert.True (Active ("ThanksText") && Text ("HSText") == "TELESCOPE STATUS : SUCCESS");
 		} finally {
 			StoreInventory.SetOwnedForTests ("full_version", false);
 		}
@@ -283,7 +283,7 @@ public class GameMenuTests : SceneTest, IDisposable
 		clock.showLoadingClock ();
 		clock.showThankYouMessageThenClose (true);
 		Assert.True (clock.spinning && Active ("ThanksText"));
-		Assert.Equal ("TELESCOPE STATUS : SUCCESS", Text ("LoadingClockText"));
+		Assert.Equal ("TELESCOPE STATUS : SUCCESS", Text ("HSText"));
 		Host.Run (3.5f);
 		Assert.True (Active ("LoadingClockGroup"), "the message stays up four seconds");
 		Loads (() => Until (() => !Active ("LoadingClockGroup"), 1, "the clock closes"));
