@@ -519,12 +519,6 @@ namespace UnityEngine
 			Input.keysUp.Add (name);
 		}
 
-		public static void SetScreenSize (int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		/// <summary>Every live game object, in the order made.</summary>
 		public static IEnumerable<GameObject> AllObjects { get { return objects.ToArray (); } }
 
