@@ -281,12 +281,12 @@ public class GameMenuTests : SceneTest, IDisposable
 		Play ();
 		LoadingClockParentGroupScript clock = Host.AllObjects.First (o => o.name == "LoadingClockGroup").GetComponent<LoadingClockParentGroupScript> ();
 		clock.showLoadingClock ();
+		System.Diagnostics.Stopwatch shown = System.Diagnostics.Stopwatch.StartNew ();
 		clock.showThankYouMessageThenClose (true);
 		Assert.True (clock.spinning && Active ("ThanksText"));
 		Assert.Equal ("TELESCOPE STATUS : SUCCESS", Text ("HSText"));
-		Host.Run (3.5f);
-		Assert.True (Active ("LoadingClockGroup"), "the message stays up four seconds");
-		Loads (() => Until (() => !Active ("LoadingClockGroup"), 1, "the clock closes"));
+		Loads (() => UntilRealTime (() => !Active ("LoadingClockGroup"), 5, "the clock closes"));
+		Assert.True (shown.ElapsedMilliseconds >= 4000, "the message stays up four seconds");
 		Assert.False (clock.spinning);
 		Assert.Empty (Host.errors);
 	}

@@ -62,7 +62,7 @@ public class GameTests : SceneTest
 		Play ();
 		Until (() => Text ("BonusText").StartsWith ("SO HIGH:"), 3, "a high jump shows its bonus");
 		Assert.True (GameControllerScript.getJumpHeightHS () >= BonusTextScript.JUMP_HEIGHT_MIN_TRESHOLD);
-		Until (() => Text ("BonusText") == "", 3, "the bonus text clears");
+		UntilRealTime (() => Text ("BonusText") == "", 3, "the bonus text clears");
 		GameObject.Find ("BonusText").GetComponent<BonusTextScript> ().display (BonusTextScript.MESSAGE_YELLOW_RIDER, 2);
 		Assert.Equal ("GOLD BUBBLE COMBO:  2", Text ("BonusText"));
 		Assert.True (Achievements.wasGoldBubbleJumper ());

@@ -9,8 +9,8 @@ public class IntroTests : SceneTest
 		Load ("start");
 		SpriteRenderer good = GameObject.Find ("HamsterGood").GetComponent<SpriteRenderer> ();
 		SpriteRenderer evil = GameObject.Find ("HamsterEvil").GetComponent<SpriteRenderer> ();
-		Until (() => good.color.a < 0.5f, 3, "the good hamster fades out");
+		UntilRealTime (() => good.color.a < 0.5f, 3, "the good hamster fades out");
 		Assert.True (evil.color.a > 0.5f);
-		Until (() => Application.loadedLevelName == "main_menu", 3, "the main menu opens");
+		UntilRealTime (() => Application.loadedLevelName == "main_menu", 3, "the main menu opens");
 	}
 }

@@ -116,7 +116,7 @@ public class MenuTests : SceneTest
 		TapBubble (6, 1);
 		WaitForPlay ();
 		Do ("click BtnPlay");
-		Until (() => Find ("GetPremiumGroup") != null, 1, "the premium panel opens");
+		UntilRealTime (() => Find ("GetPremiumGroup") != null, 1, "the premium panel opens");
 		Transform info = Find ("PremiumInfoGroup").transform;
 		Until (() => info.position.x == 0, 1, "the panel slides in");
 	}
@@ -129,7 +129,7 @@ public class MenuTests : SceneTest
 		TextMesh status = clock.hsTextScript.GetComponent<TextMesh> ();
 		WaitForPlay ();
 		Do ("click BtnPlay");
-		Until (() => Printed ("LoadLevel: s1"), 1, "s1 loads");
+		UntilRealTime (() => Printed ("LoadLevel: s1"), 1, "s1 loads");
 		Assert.True (GameControllerScript.isNormalMode ());
 		Assert.True (clock.spinning);
 		Assert.Equal (Strings.LOADING_CLOCK_PLAY_BUTTON_CLICKED, status.text);
@@ -148,7 +148,7 @@ public class MenuTests : SceneTest
 		Until (() => ball.velocity.magnitude > 0, 0.2f, "the ball is pushed");
 		Assert.True (GameControllerScript.isScaleUpMode ());
 		Assert.False (Printed ("LoadLevel"));
-		Until (() => Printed ("LoadLevel: s1"), 2.5f, "s1 loads after the longer wait");
+		UntilRealTime (() => Printed ("LoadLevel: s1"), 2.5f, "s1 loads after the longer wait");
 		Assert.Empty (Host.errors);
 	}
 
@@ -160,7 +160,7 @@ public class MenuTests : SceneTest
 		Assert.True (GameControllerScript.isNormalMode ());
 		Do ("key Escape");
 		Assert.False (Host.quit);
-		Until (() => Find ("GetPremiumGroup") == null, 1, "Escape closes the panel instead of quitting");
+		UntilRealTime (() => Find ("GetPremiumGroup") == null, 1, "Escape closes the panel instead of quitting");
 		Assert.False (Printed ("LoadLevel"));
 		Assert.Empty (Host.errors);
 	}
@@ -204,11 +204,11 @@ public class MenuTests : SceneTest
 		float border = Get<AnimationLenseScript> ("LenseR").rightBorder;
 		Until (() => button.position.x < border - 0.2f, 4.5f, "get premium slides in");
 		Do ("click GetPremiumButton");
-		Until (() => Find ("GetPremiumGroup") != null, 1, "the premium panel opens");
+		UntilRealTime (() => Find ("GetPremiumGroup") != null, 1, "the premium panel opens");
 		Transform info = Find ("PremiumInfoGroup").transform;
 		Until (() => info.position.x == 0 && button.position.x > border + 1, 1, "the panel slides in, the button out");
 		Do ("click BtnCloseGroup");
-		Until (() => info.position.x > 0, 1, "the panel slides out");
+		UntilRealTime (() => info.position.x > 0, 1, "the panel slides out");
 		Assert.NotNull (Find ("GetPremiumGroup"));
 		Until (() => Find ("GetPremiumGroup") == null, 1, "the closed panel hides its group");
 		Assert.Equal (15, info.position.x, 3);
@@ -224,11 +224,11 @@ public class MenuTests : SceneTest
 		Do ("click BtnWatchTheVideo");
 		Assert.True (Get<AudioSource> ("BtnWatchTheVideo").isPlaying);
 		Do ("click BtnAdsFullGame");
-		Until (() => Printed ("SOOMLA IAP BUY onMarketPurchaseCancelled"), 1, "the store is asked and answers cancelled");
+		UntilRealTime (() => Printed ("SOOMLA IAP BUY onMarketPurchaseCancelled"), 1, "the store is asked and answers cancelled");
 		Assert.True (Printed ("SOOMLA IAP BUY onMarketPurchaseStarted"));
 		Assert.False (Printed ("LoadLevel"));
 		Do ("click BtnAdsPlayWithAds");
-		Until (() => Printed ("LoadLevel: s1"), 1, "play with ads starts the game");
+		UntilRealTime (() => Printed ("LoadLevel: s1"), 1, "play with ads starts the game");
 		Assert.False (GameControllerScript.isScaleUpMode ());
 		Assert.Empty (Host.errors);
 	}
@@ -241,7 +241,7 @@ public class MenuTests : SceneTest
 		TextMesh status = Get<FullGameMainMenuButtonScript> ("BtnRestartFullVersion").loadingClockGroup.hsTextScript.GetComponent<TextMesh> ();
 		AAMainMenuActivityScript menu = Get<AAMainMenuActivityScript> ("MainMenu");
 		Do ("click BtnRestartFullVersion");
-		Until (() => Printed ("SOOMLA BUTTON IAP BUY onMarketPurchaseCancelled"), 1, "the store answers cancelled");
+		UntilRealTime (() => Printed ("SOOMLA BUTTON IAP BUY onMarketPurchaseCancelled"), 1, "the store answers cancelled");
 		Assert.Equal (Strings.LOADING_CLOCK_FULL_GAME_CLICKED, status.text);
 		Assert.False (ClockShown || menu.isLoadingOn);
 		Assert.False (GameControllerScript.isFullVersion ());
@@ -264,12 +264,12 @@ public class MenuTests : SceneTest
 		Until (() => Camera.main.WorldToViewportPoint (button.position).x > 0.02f, 3, "the button slides in");
 		Do ("click BtnHighScores");
 		Assert.True (ClockShown);
-		Until (() => Host.guiTexts.Contains ("High Scores"), 1, "the window opens");
+		UntilRealTime (() => Host.guiTexts.Contains ("High Scores"), 1, "the window opens");
 		Assert.Equal (new[] { "High Scores", "1. Ann", "300", "2. Bob", "120" }, Host.guiTexts);
 		Do ("guiclick 1200 80");
 		Until (() => Host.guiTexts.Count == 0, 0.2f, "the window closes");
 		Assert.True (ClockShown);
-		Until (() => !ClockShown, 1, "the clock hides");
+		UntilRealTime (() => !ClockShown, 1, "the clock hides");
 		Assert.Empty (Host.errors);
 	}
 
@@ -282,14 +282,14 @@ public class MenuTests : SceneTest
 		Until (() => Camera.main.WorldToViewportPoint (button.position).x > 0.02f, 3, "the button slides in");
 		Do ("click BtnAchievements");
 		Assert.True (ClockShown);
-		Until (() => Host.guiTexts.Contains ("Achievements"), 1, "the window opens");
+		UntilRealTime (() => Host.guiTexts.Contains ("Achievements"), 1, "the window opens");
 		int at = Host.guiTexts.IndexOf ("Gold Bubble Combo");
 		Assert.Equal ("5/5 EARNED", Host.guiTexts [at + 1]);
 		Assert.Contains ("0/5 NOT EARNED", Host.guiTexts);
 		Do ("guiclick 1200 80");
 		Until (() => Host.guiTexts.Count == 0, 0.2f, "the window closes");
 		Assert.True (ClockShown);
-		Until (() => !ClockShown, 1, "the clock hides");
+		UntilRealTime (() => !ClockShown, 1, "the clock hides");
 		Assert.Empty (Host.errors);
 	}
 
@@ -302,12 +302,12 @@ public class MenuTests : SceneTest
 			Transform press = Find ("PressInfoButton").transform;
 			Assert.Null (Find ("GetPremiumButton"));
 			Do ("click FacebookButton", "click button_google_play", "click button_app_store");
-			Until (() => Printed ("OpenURL: " + GameSettingsScript.linkAppStore), 1, "the links open");
+			UntilRealTime (() => Printed ("OpenURL: " + GameSettingsScript.linkAppStore), 1, "the links open");
 			Assert.True (Printed ("OpenURL: https://facebook.com/") && Printed ("OpenURL: " + GameSettingsScript.linkPlayStore));
 			float border = Get<AnimationLenseScript> ("LenseR").rightBorder;
 			Until (() => press.position.x < border - 0.2f, 4.5f, "press info slides in");
 			Do ("click PressInfoButton");
-			Until (() => Printed ("OpenURL: http://press-site.example/press/"), 1, "press info opens");
+			UntilRealTime (() => Printed ("OpenURL: http://press-site.example/press/"), 1, "press info opens");
 			Assert.Empty (Host.errors);
 		} finally {
 			GameSettingsScript.demoMode = false;
@@ -326,16 +326,16 @@ public class MenuTests : SceneTest
 		Host.Run (0.2f);
 		Assert.NotEqual (angle, dial.eulerAngles.z);
 		Assert.Contains ("text HSText: TELESCOPE STATUS : CONNECTING WITH EARTH ...", Driver.Lines ());
-		Until (() => Host.guiTexts.Count > 0, 1, "the window opens");
+		UntilRealTime (() => Host.guiTexts.Count > 0, 1, "the window opens");
 		Do ("guiclick 1200 80");
-		Until (() => !ClockShown, 1, "the clock hides");
+		UntilRealTime (() => !ClockShown, 1, "the clock hides");
 
 		GameSettingsScript.demoMode = true;
 		try {
 			Do ("click BtnHighScores");
 			Assert.Contains ("text HSText: TELESCOPE STATUS : PRESS INFO", Driver.Lines ());
 			Assert.Contains ("text ThanksText: FEATURE AVAILABLE IN MOBILE VERSIONS", Driver.Lines ());
-			Until (() => !ClockShown, 2.5f, "the clock closes");
+			UntilRealTime (() => !ClockShown, 2.5f, "the clock closes");
 			Assert.Empty (Host.errors);
 		} finally {
 			GameSettingsScript.demoMode = false;

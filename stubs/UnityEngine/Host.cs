@@ -36,6 +36,8 @@ namespace UnityEngine
 		public static readonly List<string> guiTexts = new List<string> ();
 		/// <summary>True once Application.Quit was called.</summary>
 		public static bool quit;
+		/// <summary>Set by the tests: every frame is exactly a 60th of a second of game time and real time, and nothing waits on the wall clock.</summary>
+		public static bool fixedStep;
 
 		public static void Print (string line)
 		{
@@ -146,6 +148,10 @@ namespace UnityEngine
 		/// <summary>Runs one frame in real time: waits until a 60th of a second has passed since the last one.</summary>
 		public static void Frame ()
 		{
+			if (fixedStep) {
+				Step (1f / 60, Time.realtimeSinceStartup + 1f / 60);
+				return;
+			}
 			double now = clock.Elapsed.TotalSeconds;
 			if (lastFrame >= 0) {
 				double wait = lastFrame + 1.0 / 60 - now;
@@ -154,12 +160,16 @@ namespace UnityEngine
 			}
 			float dt = lastFrame < 0 ? 1f / 60 : (float)Math.Min (now - lastFrame, 1.0 / 3);
 			lastFrame = now;
-			Step (dt);
+			Step (dt, (float)now);
 		}
 
-		/// <summary>Runs frames for the given seconds of real time.</summary>
+		/// <summary>Runs frames for the given seconds of real time (of game time with fixedStep).</summary>
 		public static void Run (float seconds)
 		{
+			if (fixedStep) {
+				for (int i = (int)Math.Round (seconds * 60); i > 0 && !quit; i--) Frame ();
+				return;
+			}
 			double end = clock.Elapsed.TotalSeconds + seconds;
 			do Frame (); while (clock.Elapsed.TotalSeconds < end && !quit);
 		}
@@ -174,9 +184,9 @@ namespace UnityEngine
 			return condition ();
 		}
 
-		static void Step (float dt)
+		static void Step (float dt, float realTime)
 		{
-			Time.BeginFrame (dt, (float)clock.Elapsed.TotalSeconds);
+			Time.BeginFrame (dt, realTime);
 			Action[] later = nextFrame.ToArray ();
 			nextFrame.Clear ();
 			foreach (Action a in later) {
