@@ -28,7 +28,7 @@ public static class Driver
 		return true;
 	}
 
-	/// <summary>Presses, then a frame later releases, the mouse over the named active object, through the camera its scripts use.</summary>
+	/// <summary>Presses, then a frame later releases, the mouse over the named active object, through the camera its scripts use; nothing when it is off screen.</summary>
 	public static void Click (string name)
 	{
 		GameObject go = GameObject.Find (name);
@@ -40,7 +40,12 @@ public static class Driver
 		Vector3 at = go.transform.position;
 		Collider box = go.GetComponent<Collider> ();
 		if (box != null) at = box.bounds.center;
-		Press (cam.WorldToScreenPoint (at), 0);
+		Vector3 screen = cam.WorldToScreenPoint (at);
+		if (screen.x < 0 || screen.x > Screen.width || screen.y < 0 || screen.y > Screen.height) {
+			Host.Print (name + " is off screen");
+			return;
+		}
+		Press (screen, 0);
 	}
 
 	/// <summary>Presses and releases where no collider lies under the main camera.</summary>

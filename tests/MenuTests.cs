@@ -137,7 +137,7 @@ public class MenuTests : SceneTest
 	}
 
 	[Fact]
-	public void PlayOnABalloonModeLogoPushesTheMenuBallThenLoadsTheGame ()
+	public void PlayOnABalloonModeLogoPushesTheMenuBallThenLoadsTheGameWhereTheBallGrowsAsItSpins ()
 	{
 		Load ("main_menu");
 		int[] taps = { 0, 1, 2, 3, 2, 1 };
@@ -149,6 +149,12 @@ public class MenuTests : SceneTest
 		Assert.True (GameControllerScript.isScaleUpMode ());
 		Assert.False (Printed ("LoadLevel"));
 		UntilRealTime (() => Printed ("LoadLevel: s1"), 2.5f, "s1 loads after the longer wait");
+		Transform hubble = Find ("Hubble").transform;
+		hubble.rigidbody2D.angularVelocity = -1500;
+		Until (() => {
+			Assert.True (float.IsFinite (hubble.position.x) && float.IsFinite (hubble.position.y), "the ball stays finite");
+			return hubble.localScale.x > 1.2f;
+		}, 10, "the ball grows as it spins");
 		Assert.Empty (Host.errors);
 	}
 

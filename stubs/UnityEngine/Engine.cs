@@ -152,8 +152,7 @@ namespace UnityEngine
 
 		static PlayerPrefs ()
 		{
-			string folder = Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData);
-			if (string.IsNullOrEmpty (folder)) folder = Path.GetTempPath ();
+			string folder = Environment.GetFolderPath (Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 			Load (Path.Combine (folder, "unity-stand-in", "PlayerPrefs.txt"));
 		}
 
