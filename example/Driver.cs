@@ -111,7 +111,7 @@ public static class Driver
 		return new Vector3 (Screen.width / 2, Screen.height / 2, 0);
 	}
 
-	/// <summary>Prints the active texts, the GUI's texts and the saved records.</summary>
+	/// <summary>Prints the active texts, the GUI's texts, the slow-motion gauge and time scale in s1, and the saved records.</summary>
 	public static void Show ()
 	{
 		foreach (string line in Lines ()) Host.Print (line);
@@ -125,9 +125,14 @@ public static class Driver
 			if (text != null && go.activeInHierarchy) lines.Add ("text " + go.name + ": " + text.text);
 		}
 		foreach (string text in Host.guiTexts) lines.Add ("gui: " + text);
+		if (Application.loadedLevelName == "s1")
+			lines.Add ("slow motion: gauge " + GameScene.matrixButton.matrixGauge.ToString ("0.00", CultureInfo.InvariantCulture)
+				+ ", time scale " + Time.timeScale.ToString ("0.00", CultureInfo.InvariantCulture));
 		lines.Add ("records: high score " + GameControllerScript.getHighScore ()
 			+ ", jump distance " + GameControllerScript.getJumpDistanceHS ()
 			+ ", jump height " + GameControllerScript.getJumpHeightHS ()
+			+ ", bubble combo " + GameControllerScript.getNoPodlogaHS ()
+			+ ", gold combo " + GameControllerScript.getYellowRiderHS ()
 			+ ", full version " + GameControllerScript.isFullVersion ()
 			+ ", sound " + GameControllerScript.isSoundOn ());
 		return lines;

@@ -213,7 +213,9 @@ public static partial class GameScene
 			CircleCollider2D circle = bubble.AddComponent<CircleCollider2D> ();
 			circle.radius = 0.5f;
 			circle.sharedMaterial = new PhysicsMaterial2D { friction = 0.4f, bounciness = 0.2f };
-			if (i == 4) {
+			// Every other bubble is gold, 5 units apart: the gold combo counts gold hits more than 3 units
+			// apart with no other bubble between, and the recycled row keeps the pattern.
+			if (i % 2 == 0) {
 				controllerOfBubble.color = new Color (1, 0.85f, 0, 0.8f);
 				Effect ("CFXM_Poof_Yellow", bubble.transform, 0, 0);
 			}

@@ -57,16 +57,24 @@ public class GameTests : SceneTest
 	}
 
 	[Fact]
-	public void BonusMessagesShowRecordsThenClear ()
+	public void BonusMessagesShowAHighJumpThenAGoldComboRiddenOverShotBubblesThenClear ()
 	{
 		Play ();
-		Until (() => Text ("BonusText").StartsWith ("SO HIGH:"), 3, "a high jump shows its bonus");
-		Assert.True (GameControllerScript.getJumpHeightHS () >= BonusTextScript.JUMP_HEIGHT_MIN_TRESHOLD);
-		UntilRealTime (() => Text ("BonusText") == "", 3, "the bonus text clears");
-		GameObject.Find ("BonusText").GetComponent<BonusTextScript> ().display (BonusTextScript.MESSAGE_YELLOW_RIDER, 2);
-		Assert.Equal ("GOLD BUBBLE COMBO:  2", Text ("BonusText"));
+		bool high = false;
+		// The player taps while the highlighted bubble lies 2 to 4 units ahead of the low ball, so shot bubbles carry it.
+		UntilRealTime (() => {
+			Transform next = GameScene.bubblesGroup.closestBubble;
+			float ahead = next.position.x - Ball.position.x;
+			if (ahead >= 2 && ahead <= 4 && Ball.position.y < 5 && !next.GetComponent<BubblesController> ().isFlying) Driver.Execute ("tap");
+			high |= Text ("BonusText").StartsWith ("SO HIGH:");
+			return Text ("BonusText").StartsWith ("GOLD BUBBLE COMBO:");
+		}, 10, "a ride over shot gold bubbles shows its combo");
+		Assert.True (high && GameControllerScript.getJumpHeightHS () >= BonusTextScript.JUMP_HEIGHT_MIN_TRESHOLD, "a high jump shows its bonus first");
+		int combo = int.Parse (Text ("BonusText").Substring ("GOLD BUBBLE COMBO:".Length));
+		Assert.True (combo >= 2 && GameControllerScript.getYellowRiderHS () >= combo, "the gold combo is saved as a record");
 		Assert.True (Achievements.wasGoldBubbleJumper ());
 		Assert.Equal (5, PlayerPrefs.GetInt ("achievement_progress_Gold Bubble Combo", 0));
+		UntilRealTime (() => Text ("BonusText") == "", 3, "the bonus text clears");
 		NoErrors ();
 	}
 
