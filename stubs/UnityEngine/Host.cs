@@ -145,7 +145,7 @@ namespace UnityEngine
 
 		// Frames ---------------------------------------------------------------------------------------
 
-		/// <summary>Runs one frame in real time: waits until a 60th of a second has passed since the last one.</summary>
+		/// <summary>Runs one frame in real time: waits until a 60th of a second has passed since the last one (with fixedStep, steps a 60th at once).</summary>
 		public static void Frame ()
 		{
 			if (fixedStep) {
