@@ -100,9 +100,8 @@ public class AchievementsButtonScript : MonoBehaviour {
 					audio.Play ();
 				}
 
-				// In demo mode on a touch device both branches run: the open coroutine starts and
-				// the not-available message is also shown.
-				if (!GameSettingsScript.demoMode || GameSettingsScript.touchMode)
+				// Demo mode shows only the not-available message.
+				if (!GameSettingsScript.demoMode)
 				{
 					loadingClockGroup.showLoadingClock ();
 				

@@ -36,8 +36,8 @@ public class AdRotator : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Ten entries: 0,1,1,2,3,5,8,13,21,34. adCounter is never capped here, so it passes the
-		// last index on the tenth ad after a reset, and indexing fib then throws.
+		// Ten entries: 0,1,1,2,3,5,8,13,21,34. adCounter stops at the last index, so after the
+		// ninth ad each gap stays 34 minutes.
 		fib = fibonacci (10);
 
 		foreach(int i in fibonacci (10))
@@ -152,7 +152,7 @@ public class AdRotator : MonoBehaviour
 		{
 			lastAdShownTime = Time.time;
 
-			adCounter++;
+			adCounter = Math.Min (adCounter + 1, fib.Length - 1);
 			UnityEngine.Debug.Log("AdRotator IS TIME TRUE");
 			return true;
 		}

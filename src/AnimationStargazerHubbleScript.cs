@@ -158,7 +158,7 @@ public class AnimationStargazerHubbleScript : MonoBehaviour {
 	
 	void playBubbleSound() {
 		if (GameControllerScript.isSoundOn()) {
-			int index = UnityEngine.Random.Range(1, 4);
+			int index = UnityEngine.Random.Range(0, 4);
 			AudioClip clip = audioPop1;
 			
 			if (index == 0) { clip = audioPop1; }

@@ -85,6 +85,8 @@ public class BtnAdsCloseGroupScript : MonoBehaviour {
 			} else {
 				transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 			}
+		} else {
+			transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 		}
 	}
 

@@ -21,7 +21,7 @@ public class BubblesController : MonoBehaviour
     public bool isDead;
     public bool shootUp;
 
-    private static Color colorBlue = new Color(0, 204, 204, 1);
+    private static Color colorBlue = new Color(0, 0.8f, 0.8f, 1);
     private static Color colorRed = new Color(255, 0, 0, 1);
 
     private float lastCollisionMagnitude = 0;

@@ -302,7 +302,7 @@ public class BubblesGroupScript : MonoBehaviour {
 		//t = (2 * v0 * sin(φ)) / g
 		//equation of ball's flight y = v0 * t * sin(φ) - (g * t * t / 2)
 		//x = v0 * t * cos(φ)
-		float t_flight = 2f * lastVInit.x / gravityFactor;
+		float t_flight = 2f * lastVInit.y / gravityFactor;
 		
 		
 		int k = 0;
@@ -333,7 +333,7 @@ public class BubblesGroupScript : MonoBehaviour {
 		timeHubbleIntersectWithBubblesX = (bubble.position.x + (bubble.transform.collider2D as CircleCollider2D).radius + (hubble.transform.collider2D as CircleCollider2D).radius - lastPosition.x) / lastVInit.x;
 		// No horizontal speed means the ball never reaches the bubble; the collision flag is set
 		// back so setHubbleData picks the data up again on the next collision.
-		if (timeHubbleIntersectWithBubblesX == Mathf.Infinity) {
+		if (float.IsInfinity(timeHubbleIntersectWithBubblesX) || float.IsNaN(timeHubbleIntersectWithBubblesX)) {
 			hubbleScript.isAfterCollision = true;	
 			return;
 		}
@@ -355,7 +355,7 @@ public class BubblesGroupScript : MonoBehaviour {
 		// to rise distance s with the first-step velocity v0.
 		SolveQuadratic (gravityFactor, 2 * initialDeltaBubbleVelocityY, -2 * distanceForwardBubble, out timeBubbleReachesHubble);
 
-		shouldSelectNextBubble();
+		selectNextBubble = shouldSelectNextBubble();
 	}
 
 	public bool shouldSelectNextBubble() {

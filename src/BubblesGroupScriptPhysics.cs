@@ -143,9 +143,9 @@ public class BubblesGroupScriptPhysics : MonoBehaviour
 		this.lineRendererHubble.renderer.enabled = true;
 		this.lineRendererHubble.SetVertexCount (0);
 		float gravity = Physics.gravity.magnitude;
-		// Uses 2*vx/g as the flight time, so the number of points is time/0.1 rounded; for vx =
+		// Uses 2*vy/g as the flight time, so the number of points is time/0.1 rounded; for vy =
 		// 9.81 and g = 9.81, time is 2 s, which gives 20 vertices.
-		float time = 2 * lastVInit.x/gravity;
+		float time = 2 * lastVInit.y/gravity;
 		int i = 0 ; 
 		int howManyVertex = (int)Mathf.Round(time/0.1f);
 		this.lineRendererHubble.SetVertexCount (howManyVertex);
@@ -177,9 +177,9 @@ public class BubblesGroupScriptPhysics : MonoBehaviour
 		timeHubbleIntersectWithBubblesX = ((bubble.position.x + (bubble.transform.collider2D as CircleCollider2D).radius
 			+(hubble.transform.collider2D as CircleCollider2D).radius) - lastPosition.x) / lastVInit.x;
 
-		// A zero horizontal launch velocity gives infinity; the collision flag is set again so the
-		// next cycle retries with fresh data.
-		if(timeHubbleIntersectWithBubblesX == Mathf.Infinity){
+		// A zero horizontal launch velocity gives an infinity or NaN; the collision flag is set
+		// again so the next cycle retries with fresh data.
+		if(float.IsInfinity(timeHubbleIntersectWithBubblesX) || float.IsNaN(timeHubbleIntersectWithBubblesX)){
 			hubbleScript.isAfterCollision = true;
 			return;
 		}
@@ -201,7 +201,7 @@ public class BubblesGroupScriptPhysics : MonoBehaviour
 		// Solves g*t^2 + 2v*t - 2h = 0, that is h = v*t + g*t^2/2, for the climb time; if the
 		// discriminant is negative the result is NaN.
 		SolveQuadratic (gravity, 2 * velocity, -2* yLength , out timeBubbleReachesHubble);
-		shouldSelectNextBubble ();
+		selectNextBubble = shouldSelectNextBubble ();
 		Debug.Log ("timeHubbleIntersectWithBubblesX: " + timeHubbleIntersectWithBubblesX + " yHubbleIntersectsWithBubblesX: " +
 		   yHubbleIntersectsWithBubblesX + " bubble.position.y: " + bubble.position.y + 
 			" timeBubbleReachesHubble: " + timeBubbleReachesHubble + 

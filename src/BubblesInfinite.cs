@@ -16,7 +16,7 @@ public class BubblesInfinite : MonoBehaviour {
 	public bool isLinkedToCamera = false;
 	public bool isLooping = false;
 	
-	List<Transform> backgroundPart;
+	List<Transform> backgroundPart = new List<Transform>();
 	List<Transform> bubblesVisible;
 	public static float initPositionY;
 	float spawnDistanceBetweenBubbles;
@@ -43,7 +43,7 @@ public class BubblesInfinite : MonoBehaviour {
 			backgroundPart = backgroundPart.OrderBy(t => t.position.x).ToList();
 		}
 		
-		// backgroundPart is only created when isLooping is set, so this requires isLooping.
+		// backgroundPart stays empty unless isLooping is set.
 		if(backgroundPart.Count>0){
 			initPositionY = backgroundPart.FirstOrDefault().position.y;
 		}
@@ -67,11 +67,12 @@ public class BubblesInfinite : MonoBehaviour {
 			
 			Transform firstChild = backgroundPart.FirstOrDefault();
 			
-			if(firstChild != null)
+			// Recycling needs at least two bubbles.
+			if(firstChild != null && backgroundPart.Count >= 2)
 			{
 				if (camera.velocity.x >= 0) {
-					// Needs at least two children. The second bubble must also be off screen
-					// before the first is moved, so the bubble just passed stays in place.
+					// The second bubble must also be off screen before the first is moved, so the
+					// bubble just passed stays in place.
 					Transform secondBubble = backgroundPart[1];
 					if (secondBubble.position.x < ((camera.transform.position.x - camWidth/2) )
 					    && !firstChild.renderer.IsVisibleFrom(camera) 
@@ -104,8 +105,7 @@ public class BubblesInfinite : MonoBehaviour {
 						
 						Vector3 pos = firstChild.transform.position;
 						float xPos = pos.x - spawnDistanceBetweenBubbles;
-						// Uses the first bubble's z rather than the recycled bubble's own z.
-						lastBubble.position = new Vector3(xPos,initPositionY, firstChild.position.z);
+						lastBubble.position = new Vector3(xPos,initPositionY, lastBubble.position.z);
 						lastBubble.rigidbody2D.velocity = vectorZero;
 						lastBubble.rigidbody2D.angularVelocity = 0.0f;
 						lastBubble.localEulerAngles = new Vector3(0,0,0);

@@ -125,6 +125,7 @@ public class FBStartSceneScript : MonoBehaviour {
       }
       else
       {
+        startFade = false;
         AppNext.hideAd();
         StartCoroutine("OpenTheGame");
       }

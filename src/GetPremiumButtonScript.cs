@@ -130,6 +130,8 @@ public class GetPremiumButtonScript : MonoBehaviour {
 			} else {
 				this.transform.GetComponent<SpriteRenderer>().sprite = this.spriteStateIdle;
 			}
+		} else {
+			this.transform.GetComponent<SpriteRenderer>().sprite = this.spriteStateIdle;
 		}
 	}
 	

@@ -79,8 +79,8 @@ public class HighScoresButton : MonoBehaviour {
 				if(GameControllerScript.isSoundOn()){
 					audio.Play();
 				}
-				// In demo mode with touch mode on, both this block and the next one run.
-				if(!GameSettingsScript.demoMode || GameSettingsScript.touchMode){
+				// Demo mode shows only the not-available message below.
+				if(!GameSettingsScript.demoMode){
 					loadingClockGroup.showLoadingClock ();
 					// The string must match the coroutine's method name exactly, or nothing
 					// starts.

@@ -39,6 +39,9 @@ public class HighScoresFB : MonoBehaviour {
 		if (!string.IsNullOrEmpty(result.Error))
 			{
 				scoreText = "Error Response:\n" + result.Error;
+				// Closes the window and its clock, so the next press asks again.
+				fetchingData = false;
+				closeGroup = true;
 			}
 			else
 			{
@@ -78,8 +81,7 @@ public class HighScoresFB : MonoBehaviour {
 	void Update(){
 		if(showGui){
 			// Fetches at most once. The flags block repeat requests, and after success the cached
-			// list is reused. On an error response neither flag changes, so no request follows and
-			// the window never shows.
+			// list is reused. An error response closes the window, and the next press asks again.
 			if(!fetchingData && !hsReady){
 				fetchingData = true;
 				CallFbGetScores();

@@ -5,8 +5,8 @@ public class HsTextSocialStatus : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		renderer.sortingLayerID = transform.parent.renderer.sortingLayerID;
-		// Uses the parent's exact layer and order, with no offset, unlike HSTextScrip.
-		renderer.sortingOrder = transform.parent.renderer.sortingOrder;
+		// Sorts two orders above the parent, as HSTextScrip does, so the text draws on top.
+		renderer.sortingOrder = transform.parent.renderer.sortingOrder+2;
 	}
 	
 	// Update is called once per frame

@@ -231,7 +231,7 @@ public class HubbleScriptC : MonoBehaviour
 										if (transform.position.y >= BonusTextScript.JUMP_HEIGHT_MIN_TRESHOLD) {
 												// lastHighestJump is reset to 0 on every collision,
 												// so each bounce reports its own peak once.
-												if (transform.position.y >= lastHighestJump) {
+												if (Mathf.Round (transform.position.y) > lastHighestJump) {
 														lastHighestJump = (int)Mathf.Round (transform.position.y);
 														bonusTextScript.displayWithInterrupt (BonusTextScript.MESSAGE_JUMP_HEIGHT, (int)Mathf.Round (transform.position.y));
 												}
@@ -310,9 +310,8 @@ public class HubbleScriptC : MonoBehaviour
 								Vector3 MyVector = new Vector3 (transform.localScale.x * 1.0006f, transform.localScale.y * 1.0006f, transform.localScale.z * 1.0006f);
 								transform.localScale = MyVector;
 
-								// Mass is multiplied by 0.0006, not by 1.0006, so it shrinks
-								// sharply on each growth step.
-								transform.rigidbody2D.mass = transform.rigidbody2D.mass * 0.0006f;
+								// Mass grows with the scale, by the same 0.06%.
+								transform.rigidbody2D.mass = transform.rigidbody2D.mass * 1.0006f;
 
 								trail.startWidth = trail.startWidth * 1.0006f;
 
@@ -720,7 +719,7 @@ public class HubbleScriptC : MonoBehaviour
 				Vector3 MyVector = new Vector3 (1, 1, 1);
 				transform.localScale = MyVector;
 
-				// Restores the mass read in Start, undoing scaleHubbleUp's reductions.
+				// Restores the mass read in Start, undoing scaleHubbleUp's growth.
 				transform.rigidbody2D.mass = initMass;
 		}
 

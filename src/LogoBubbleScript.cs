@@ -127,8 +127,8 @@ public class LogoBubbleScript : MonoBehaviour {
 
 			if(GameControllerScript.isSoundOn()){
 
-				// Integer Random.Range excludes the upper bound, so sound is 1, 2 or 3.
-				int sound = Random.Range(1,4);
+				// Integer Random.Range excludes the upper bound, so sound is 0, 1, 2 or 3.
+				int sound = Random.Range(0,4);
 				
 				AudioClip audioClipToForcePlay = audioPop1;
 				if(sound == 0){

@@ -139,10 +139,13 @@ public class PlayButtonScript : MonoBehaviour
             }
             else
             {
-                // A release over any other collider still resets the sprite; a release over empty
-                // space leaves it in the clicked state.
+                // A release over any other collider resets the sprite.
                 transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
             }
+        }
+        else
+        {
+            transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
         }
     }
 

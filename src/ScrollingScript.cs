@@ -92,7 +92,7 @@ public class ScrollingScript : MonoBehaviour
 		if (hubble != null) {
 			// The layer only moves while the camera moves horizontally. The step is hubble
 			// velocity divided by speed.x, so velocity 20, speed.x 10 and direction.x -1 give -2
-			// units per second, times the fixed step.
+			// units per second, times the frame time.
 			if (mainCamera.velocity.x != 0) {
 				// Hubble movement direction based on velocity .
 				Vector3 movement = new Vector3 (
@@ -101,7 +101,7 @@ public class ScrollingScript : MonoBehaviour
 					0);
 
 				// Frame rate independent.
-				movement *= Time.fixedDeltaTime;
+				movement *= Time.deltaTime;
 			
 				// Apply scroll movement directly on transform of this script's game object.
 				transform.Translate (movement);
@@ -155,9 +155,9 @@ public class ScrollingScript : MonoBehaviour
 					   Vector3 firstPos = backgroundTransform.transform.position;
 					   // Gets its size.
 					   Vector3 backgroundSize = backgroundTransform.renderer.bounds.max - backgroundTransform.renderer.bounds.min;
-					   // The width is the first part's, and y and z come from the first part. With
+					   // The width is the first part's; y and z stay the moved part's own. With
 					   // the first at x=0 and width 10, the moved part lands at -10.
-					   lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, backgroundTransform.position.y, backgroundTransform.position.z);
+					   lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, lastBackgroundTransform.position.y, lastBackgroundTransform.position.z);
 						// Set this as first on the list.
 						backgroundPart.Remove (lastBackgroundTransform);
 						// Inserting at index 0 keeps the list in x order.
@@ -210,9 +210,9 @@ public class ScrollingScript : MonoBehaviour
 			
 			// Gets its size.
 			Vector3 backgroundSize = firstBackgroundTransform.renderer.bounds.max - firstBackgroundTransform.renderer.bounds.min;
-			// With the first part at 0 and width 10 the last part moves to -10, taking the first
-			// part's y and z.
-			lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, firstBackgroundTransform.position.y, firstBackgroundTransform.position.z);
+			// With the first part at 0 and width 10 the last part moves to -10, keeping its own
+			// y and z.
+			lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, lastBackgroundTransform.position.y, lastBackgroundTransform.position.z);
 			// Set this as first on the list.
 			backgroundPart.Remove (lastBackgroundTransform);
 			// Inserting at index 0 keeps x order for the next call.

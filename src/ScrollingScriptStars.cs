@@ -78,7 +78,7 @@ public class ScrollingScriptStars : MonoBehaviour
 			0);
 
 		// Frame rate independent.
-		movement *= Time.fixedDeltaTime;
+		movement *= Time.deltaTime;
 		
 		// Apply scroll movement directly on transform of this script's game object.
 		transform.Translate (movement);
@@ -122,7 +122,7 @@ public class ScrollingScriptStars : MonoBehaviour
 					   Vector3 backgroundSize = backgroundTransform.renderer.bounds.max - backgroundTransform.renderer.bounds.min;
 					   // The part is placed one width of the first part before it, so a first part
 					   // at 0 with width 10 gives -10.
-					   lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, backgroundTransform.position.y, backgroundTransform.position.z);
+					   lastBackgroundTransform.position = new Vector3 (firstPos.x - backgroundSize.x, lastBackgroundTransform.position.y, lastBackgroundTransform.position.z);
 						// Set this as first on the list.
 						backgroundPart.Remove (lastBackgroundTransform);
 						// Inserting at the front keeps x order.

@@ -49,7 +49,8 @@ public class ShareHighScoreButtonScript : MonoBehaviour
 	private bool isInit;
 
 	/// <summary>
-	/// Checked before a logged-in share starts a screenshot, and reset to false when a post fails.
+	/// Set while a share is under way, so a logged-in press does not start another; reset when the
+	/// post answers.
 	/// </summary>
 	private bool shareClicked; //false when begin
 
@@ -225,6 +226,7 @@ public class ShareHighScoreButtonScript : MonoBehaviour
 	IEnumerator TakeScreenshot () {
 		// ReadPixels needs the finished frame, so capture waits for end of frame and must run
 		// inside a coroutine.
+		shareClicked = true;
 		yield return new WaitForEndOfFrame ();
 
 		hsTextSocialStatus.GetComponent<TextMesh> ().text = string.Empty;
@@ -241,6 +243,7 @@ public class ShareHighScoreButtonScript : MonoBehaviour
 		tex.Apply ();
 		// Encode texture into PNG
 		byte[] screenshot = tex.EncodeToPNG ();
+		Destroy (tex);
 		
 		hsTextSocialStatus.GetComponent<TextMesh> ().text = "Sharing on Facebook wall...";
 
@@ -268,6 +271,7 @@ public class ShareHighScoreButtonScript : MonoBehaviour
 		} else {
 			lastResponse = "Success Response:\n" + result.Text;
 			hsTextSocialStatus.GetComponent<TextMesh> ().text = "Posted on Facebook Wall!";
+			shareClicked = false;
 		}
 	}
 

@@ -218,6 +218,8 @@ public class GameMenuTests : SceneTest, IDisposable
 		FB.FailNextCallForTests ("(#200) no permission");
 		Click ("BtnShareHS");
 		Until (() => Text ("HsTextSocialStatus") == "Post failed, try again.", 2, "the failed post shows");
+		Transform status = GameObject.Find ("HsTextSocialStatus").transform;
+		Assert.True (status.renderer.sortingOrder > status.parent.renderer.sortingOrder, "the status draws over its placeholder");
 		Assert.Empty (Host.errors);
 	}
 
@@ -228,7 +230,7 @@ public class GameMenuTests : SceneTest, IDisposable
 		Play ();
 		Loads (() => Driver.Key ("r"));
 		Assert.False (Printed ("AdRotator showTheAd"), "no ad in the first minute");
-		AMinutePasses ();
+		MinutesPass (1);
 		Driver.Key ("r");
 		Until (() => Printed ("AdRotator showTheAd"), 2, "an ad shows after a minute");
 		GameObject ads = GameObject.Find ("Ads");
@@ -245,15 +247,19 @@ public class GameMenuTests : SceneTest, IDisposable
 		Until (() => Host.printed.Count (l => l.StartsWith ("AdRotator showTheAd ad to show")) > shown, 2, "exit shows an ad");
 		Loads (() => Host.SendToObject (GameObject.Find ("Ads"), "callRestartGameAfterTheAd"), "main_menu");
 		Assert.Equal (1, Time.timeScale);
+		for (int ad = 0; ad < 10; ad++) {
+			MinutesPass (40);
+			Assert.True (AdRotator.i.isTimeToShowTheAd (), "past the table's end the gap stays the longest");
+		}
 		Assert.Empty (Host.errors);
 	}
 
-	/// <summary>A minute of game time in one frame, with no physics steps.</summary>
-	static void AMinutePasses ()
+	/// <summary>Minutes of game time in one frame, with no physics steps.</summary>
+	static void MinutesPass (int minutes)
 	{
 		float fixedStep = Time.fixedDeltaTime;
 		Time.fixedDeltaTime = 0;
-		Time.timeScale = 4000;
+		Time.timeScale = 4000 * minutes;
 		Host.Frame ();
 		Time.timeScale = 1;
 		Time.fixedDeltaTime = fixedStep;

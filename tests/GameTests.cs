@@ -32,6 +32,14 @@ public class GameTests : SceneTest
 		Assert.Equal (cameraX, GameObject.Find ("Podloga").transform.position.x, 3);
 		Assert.True (Mathf.Abs (Camera.main.transform.position.x - Ball.position.x) < 1);
 		Assert.NotEqual (partX, part.position.x);
+		ScrollingScript middle = part.parent.GetComponent<ScrollingScript> ();
+		ScrollingScriptStars stars = GameObject.Find ("BackgroundStars").GetComponent<ScrollingScriptStars> ();
+		// The layers scroll by the frame's own time.
+		float middleX = middle.transform.position.x, starsX = stars.transform.position.x;
+		Host.Frame ();
+		float step = Ball.rigidbody2D.velocity.x * Time.deltaTime;
+		Assert.Equal (step / middle.speed.x * middle.direction.x, middle.transform.position.x - middleX, 4);
+		Assert.Equal (step / stars.speed.x * stars.direction.x, stars.transform.position.x - starsX, 4);
 		int shown = int.Parse (Text ("DistanceText").Replace ("LIGHT YEARS: ", ""));
 		Assert.True (shown >= 20 && shown == (int)GameScene.hubble.totalDistance);
 		NoErrors ();
@@ -41,8 +49,10 @@ public class GameTests : SceneTest
 	public void TapShootsTheHighlightedClosestBubbleUpWithAPopAndBubblesRecycle ()
 	{
 		Play ();
-		Host.Run (0.3f);
 		BubblesGroupScript group = GameScene.bubblesGroup;
+		// A recycler left non-looping starts and idles without error.
+		group.gameObject.AddComponent<BubblesInfinite> ().camera = Camera.main;
+		Host.Run (0.3f);
 		Transform chosen = group.closestBubble;
 		Assert.Same (group.spriteSelected, chosen.GetComponent<SpriteRenderer> ().sprite);
 		float y = chosen.position.y;

@@ -150,11 +150,13 @@ public class MenuTests : SceneTest
 		Assert.False (Printed ("LoadLevel"));
 		UntilRealTime (() => Printed ("LoadLevel: s1"), 2.5f, "s1 loads after the longer wait");
 		Transform hubble = Find ("Hubble").transform;
+		float mass = hubble.rigidbody2D.mass;
 		hubble.rigidbody2D.angularVelocity = -1500;
 		Until (() => {
 			Assert.True (float.IsFinite (hubble.position.x) && float.IsFinite (hubble.position.y), "the ball stays finite");
 			return hubble.localScale.x > 1.2f;
 		}, 10, "the ball grows as it spins");
+		Assert.True (hubble.rigidbody2D.mass > 1.1f * mass, "its mass grows with it");
 		Assert.Empty (Host.errors);
 	}
 
@@ -268,6 +270,9 @@ public class MenuTests : SceneTest
 		Load ("main_menu");
 		Transform button = Find ("BtnHighScores").transform;
 		Until (() => Camera.main.WorldToViewportPoint (button.position).x > 0.02f, 3, "the button slides in");
+		FB.FailNextCallForTests ("(#2) Service temporarily unavailable");
+		Do ("click BtnHighScores");
+		UntilRealTime (() => !ClockShown, 1, "a failed request hides the clock");
 		Do ("click BtnHighScores");
 		Assert.True (ClockShown);
 		UntilRealTime (() => Host.guiTexts.Contains ("High Scores"), 1, "the window opens");
