@@ -135,14 +135,12 @@ namespace UnityEngine
 		public float drag;
 		public float angularDrag = 0.05f;
 		public bool isKinematic;
-		/// <summary>The least mass divided by, so a body whose mass a script keeps shrinking stays finite.</summary>
-		const float minMass = 0.0001f;
 
 		public void AddForce (Vector2 force) { AddForce (force, ForceMode2D.Force); }
 
 		public void AddForce (Vector2 force, ForceMode2D mode)
 		{
-			if (mode == ForceMode2D.Impulse) velocity += force / Math.Max (mass, minMass);
+			if (mode == ForceMode2D.Impulse) velocity += force / mass;
 			else pendingForce += force;
 		}
 
@@ -151,8 +149,7 @@ namespace UnityEngine
 		/// <summary>Inverse mass and rotational inertia (the mass spread over the first collider's shape, as Box2D computes it).</summary>
 		internal void PrepareMass ()
 		{
-			float mass = Math.Max (this.mass, minMass);
-			invMass = 1 / mass;
+			invMass = mass > 0 ? 1 / mass : 0;
 			float inertia = mass * 0.125f;
 			CircleCollider2D circle = GetComponent<CircleCollider2D> ();
 			BoxCollider2D box = GetComponent<BoxCollider2D> ();
