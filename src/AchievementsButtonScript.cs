@@ -118,10 +118,13 @@ public class AchievementsButtonScript : MonoBehaviour {
 			}
 			else
 			{
-				// Releasing over any other collider resets the pressed sprite; releasing over
-				// empty space leaves it pressed.
+				// Releasing over any other collider resets the pressed sprite.
 				transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 			}
+		}
+		else
+		{
+			transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 		}
 	}
 

@@ -117,7 +117,9 @@ public class FacebookFanpageButtonScript : MonoBehaviour
 								transform.GetComponent<SpriteRenderer> ().sprite = spriteStateIdle;
 						}
 			
-				} 
+				} else {
+						transform.GetComponent<SpriteRenderer> ().sprite = spriteStateIdle;
+				}
 		}
 
 		private IEnumerator PlaySoundAndGame ()

@@ -72,7 +72,6 @@ public class HighScoresButton : MonoBehaviour {
 	private void handleEventEnded(Vector3 eventPosition){
 		Ray vRay = camera.ScreenPointToRay(eventPosition);
 		RaycastHit2D hit = Physics2D.GetRayIntersection(vRay);
-		// If the release hits no collider, the sprite stays in its clicked state.
 		if (hit.collider != null) {
 			if (hit.collider.name.Equals ("BtnHighScores")) {
 				transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
@@ -93,6 +92,8 @@ public class HighScoresButton : MonoBehaviour {
 			} else {
 					transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 			}
+		} else {
+			transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
 		}
 	}
 

@@ -147,6 +147,10 @@ public class PressInfoButtonScript : MonoBehaviour
 				transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
             }
         }
+        else
+        {
+            transform.GetComponent<SpriteRenderer>().sprite = spriteStateIdle;
+        }
     }
 
     private IEnumerator PlaySoundAndGame()
