@@ -115,7 +115,7 @@ public class AnimationGlassBubbleScript : MonoBehaviour {
 			{
 				score = (int) d.GetField("score").n;
 				
-				Debug.Log(">>>>>>>>>>>>>>>>>> GET SCORE FROM JSON SCORE: "+(int) score);
+				Debug.Log(">>>>>>>>>>>>>>>>>> GET SCORE FROM JSON SCORE: "+score);
 			}
 			catch (Exception)
 			{}

@@ -14,7 +14,7 @@ public class BigBubblesStargazersScript : MonoBehaviour {
 
 	public void shootBubble(){
 		Rigidbody2D rb = GetComponent<Rigidbody2D>();
-		rb.AddForce((Vector2)transform.up * 1400 * (1 / Time.timeScale));
+		rb.AddForce(transform.up * 1400 * (1 / Time.timeScale));
 	}
 
 }

@@ -218,7 +218,7 @@ public class ConstelationsScript : MonoBehaviour {
 			.Ease(EaseType.EaseOutBounce);
 		
 		// The star passed to OnComplete arrives as the first element of the parameter array.
-		HOTween.To((Transform)((object[])data.parms)[0], 0.2f, parms);
+		HOTween.To((Transform)data.parms[0], 0.2f, parms);
 		
 	}
 }

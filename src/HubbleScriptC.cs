@@ -563,7 +563,7 @@ public class HubbleScriptC : MonoBehaviour
 
 				// Toggles: a nyan trail goes back to normal, otherwise the rainbow settings are
 				// applied.
-				if (((Object)trailMaterial.GetTexture ("_MainTex")).Equals (nyanTexture)) {
+				if (trailMaterial.GetTexture ("_MainTex").Equals (nyanTexture)) {
 						trailMaterial.SetTexture ("_MainTex", normalTexture);
 				} else {
 	

@@ -55,7 +55,7 @@ public class SecretLevelHighScoreButtonScript : MonoBehaviour
 			// TOUCH EVENT STARTED - Check the button state when left mouse button is pressed
 			if (Input.touchCount == 1) {
 				if (Input.GetTouch (0).phase == TouchPhase.Began) {
-					handleEventStarted ((Vector3)Input.GetTouch (0).position);
+					handleEventStarted (Input.GetTouch (0).position);
 				}
 			}
 		
@@ -64,7 +64,7 @@ public class SecretLevelHighScoreButtonScript : MonoBehaviour
 					// A cancelled touch is handled like a release, so the sprite always returns to
 					// idle.
 					if (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled) {
-						handleEventEnded ((Vector3)Input.GetTouch (0).position);
+						handleEventEnded (Input.GetTouch (0).position);
 					}
 			}
 			

@@ -128,14 +128,14 @@ public class ShareHighScoreButtonScript : MonoBehaviour
 			// TOUCH EVENT STARTED - Check the button state when left mouse button is pressed
 			if (Input.touchCount == 1) {
 				if (Input.GetTouch (0).phase == TouchPhase.Began) {
-					handleEventStarted ((Vector3)Input.GetTouch (0).position);
+					handleEventStarted (Input.GetTouch (0).position);
 				}
 			}
 		
 			// TOUCH EVENT ENDED - Check the button state when left mouse button is released
 			if (Input.touchCount == 1) {
 				if (Input.GetTouch (0).phase == TouchPhase.Ended || Input.GetTouch (0).phase == TouchPhase.Canceled) {
-					handleEventEnded ((Vector3)Input.GetTouch (0).position);
+					handleEventEnded (Input.GetTouch (0).position);
 				}
 			}
 			
