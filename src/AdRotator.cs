@@ -174,9 +174,7 @@ public class AdRotator : MonoBehaviour
 
 	public bool isAdVisible()
 	{
-		bool adVisible =  false;
-
-		return adVisible;
+		return false;
 	}
 
 	public void showTheAd(int WHERE_FROM)

@@ -28,7 +28,6 @@ public class AnimationLenseScript : MonoBehaviour
 		// iPad is always saved as false first, so the deactivate branch below never runs from this
 		// Start.
 		GameControllerScript.saveIsIpad (0);
-		float diff = toX;
 		positionItself ();
 		UnityEngine.Debug.Log ("ASPECT RATIO: "+Camera.main.aspect);
 		if (GameControllerScript.isIpad ()) 

@@ -56,8 +56,7 @@ public class BubblesInfinite : MonoBehaviour {
 		// and the width is 16.
 		float height = 2f * camera.orthographicSize;
 		camWidth = height * camera.aspect;
-		BubblesGroupScript bubblesGroupScript = (transform.GetComponent<BubblesGroupScript>());
-		bubblesVisible = bubblesGroupScript.bubblesVisible;
+		bubblesVisible = transform.GetComponent<BubblesGroupScript>().bubblesVisible;
 		lastCamVelocity = camera.velocity.x;
 	}
 	float camWidth;

@@ -189,8 +189,7 @@ public class HighScoresButton : MonoBehaviour {
 								if(success){
 										isLogin = true;
 									wasAuthenticating = true;
-									GooglePlayGames.PlayGamesPlatform tempObj2 = (GooglePlayGames.PlayGamesPlatform)Social.Active;
-									tempObj2.ShowLeaderboardUI();
+									((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI();
 										GameControllerScript.saveSocialLoggedIn(1);
 										GameControllerScript.saveDontWantSocialLoggedIn(0);
 								}else{
@@ -244,7 +243,7 @@ public class HighScoresButton : MonoBehaviour {
 			 return true;
 		  } 
 	   } 
-	   catch (System.IO.IOException Exception) 
+	   catch (IOException) 
 	   { 
 	   } 
 	   catch (WebException) 
