@@ -210,13 +210,13 @@ public class BubblesController : MonoBehaviour
                 // scale is reset at the end rather than relying on the steps cancelling.
                 if (playUpScaleAnimationElapsed < wholeDuration / 2)
                 {
-                    Vector3 newPosition = new Vector3(transform.localScale.x * 0.98f, transform.localScale.y * 1.02f, 1);
-                    transform.localScale = newPosition;
+                    Vector3 newScale = new Vector3(transform.localScale.x * 0.98f, transform.localScale.y * 1.02f, 1);
+                    transform.localScale = newScale;
                 }
                 else
                 {
-                    Vector3 newPosition = new Vector3(transform.localScale.x * 1.02f, transform.localScale.y * 0.98f, 1);
-                    transform.localScale = newPosition;
+                    Vector3 newScale = new Vector3(transform.localScale.x * 1.02f, transform.localScale.y * 0.98f, 1);
+                    transform.localScale = newScale;
                 }
             }
             else
@@ -268,8 +268,8 @@ public class BubblesController : MonoBehaviour
                         float y = Mathf.Clamp(transform.localScale.y * 1f - lastCollisionMagnitude / total, 0.4f, 1.5f);
 
 
-                        Vector3 newPosition = new Vector3(x, y, 1);
-                        transform.localScale = newPosition;
+                        Vector3 newScale = new Vector3(x, y, 1);
+                        transform.localScale = newScale;
                     }
                     else
                     {
@@ -279,8 +279,8 @@ public class BubblesController : MonoBehaviour
                         float y = Mathf.Clamp(transform.localScale.y * 1f + lastCollisionMagnitude / total, 0.4f, 1.5f);
 
 
-                        Vector3 newPosition = new Vector3(x, y, 1);
-                        transform.localScale = newPosition;
+                        Vector3 newScale = new Vector3(x, y, 1);
+                        transform.localScale = newScale;
                     }
 
                 }
@@ -300,7 +300,7 @@ public class BubblesController : MonoBehaviour
     public void resetBubbleScale()
     {
 
-        Vector3 newPosition = new Vector3(1, 1, 1);
-        transform.localScale = newPosition;
+        Vector3 newScale = new Vector3(1, 1, 1);
+        transform.localScale = newScale;
     }
 }

@@ -74,8 +74,8 @@ public class BubblesGroupScript : MonoBehaviour {
 		int i = 0;
 		// Collects the direct children in hierarchy order; bubbles[0] is the fallback in the
 		// closest-bubble searches.
-		foreach( Transform bubble1 in transform ) {
-			bubbles[i] = bubble1;
+		foreach( Transform bubble in transform ) {
+			bubbles[i] = bubble;
 			i++;
 		}
 		distanceText = GameObject.FindGameObjectWithTag("Distance").GetComponent<TextMesh>();
@@ -86,10 +86,10 @@ public class BubblesGroupScript : MonoBehaviour {
 
 		// Both must carry a CircleCollider2D; otherwise the cast gives null and reading radius
 		// throws.
-		bubbleRadius2 = (closestBubble.transform.collider2D as CircleCollider2D).radius;
-		hubbleRadius2 = (hubble.transform.collider2D as CircleCollider2D).radius;
+		bubbleRadius = (closestBubble.transform.collider2D as CircleCollider2D).radius;
+		hubbleRadius = (hubble.transform.collider2D as CircleCollider2D).radius;
      	}
-	private float bubbleRadius2, hubbleRadius2;
+	private float bubbleRadius, hubbleRadius;
 	void Update()
 	{
 		if(!isWaiting)
@@ -182,8 +182,8 @@ public class BubblesGroupScript : MonoBehaviour {
 				// First pass: a bubble whose x range, widened by the ball radius on both sides,
 				// overlaps the ball's x is taken before the direction-based rules; overlapSelected
 				// stops those rules from overriding it.
-				if(hubble.transform.position.x + hubbleRadius2 > bubble.position.x - hubbleRadius2) {
-					if(hubble.transform.position.x - hubbleRadius2 < bubble.position.x + hubbleRadius2) {
+				if(hubble.transform.position.x + hubbleRadius > bubble.position.x - hubbleRadius) {
+					if(hubble.transform.position.x - hubbleRadius < bubble.position.x + hubbleRadius) {
 						// Bubbles already launched are skipped so the same bubble is never
 						// selected twice.
 						if(!bubble.GetComponent<BubblesController>().isFlying) {
@@ -200,7 +200,7 @@ public class BubblesGroupScript : MonoBehaviour {
 					if (currentDistance < closestDistanceSqr) {
 						// Moving forward, only bubbles not yet fully behind the ball qualify, with
 						// both radii as tolerance.
-						if(hubble.transform.position.x <= bubble.position.x + hubbleRadius2 + bubbleRadius2) {
+						if(hubble.transform.position.x <= bubble.position.x + hubbleRadius + bubbleRadius) {
 							if(!bubble.GetComponent<BubblesController>().isFlying) {
 								closestBubbleLocal = bubble;
 								closestDistanceSqr = currentDistance;
@@ -210,7 +210,7 @@ public class BubblesGroupScript : MonoBehaviour {
 					}
 				} else {
 					if (currentDistance < closestDistanceSqr) {
-						if (hubble.transform.position.x >= bubble.position.x - bubbleRadius2*2) {
+						if (hubble.transform.position.x >= bubble.position.x - bubbleRadius*2) {
 							if(!bubble.GetComponent<BubblesController>().isFlying) {
 								closestBubbleLocal=bubble;
 								closestDistanceSqr=currentDistance;
@@ -339,15 +339,15 @@ public class BubblesGroupScript : MonoBehaviour {
 		}
 		// Ball height at that moment: y = vy*t - g*t*t/2, minus the ball radius so it is the
 		// ball's bottom edge, then offset by the launch position.
-		float v_X_hit = lastVInit.y * timeHubbleIntersectWithBubblesX - gravityFactor * timeHubbleIntersectWithBubblesX * timeHubbleIntersectWithBubblesX / 2 - (hubble.transform.collider2D as CircleCollider2D).radius;
-		v_X_hit += lastPosition.y;
+		float hubbleBottomYAtHit = lastVInit.y * timeHubbleIntersectWithBubblesX - gravityFactor * timeHubbleIntersectWithBubblesX * timeHubbleIntersectWithBubblesX / 2 - (hubble.transform.collider2D as CircleCollider2D).radius;
+		hubbleBottomYAtHit += lastPosition.y;
 		float initialBubbleForce = bubble.transform.GetComponentInChildren<BubblesController> ().initForce / bubble.rigidbody2D.mass;
 
 		// A force applied for one physics step changes velocity by F/m * fixedDeltaTime; this is
 		// taken as the bubble's launch speed.
 		float initialDeltaBubbleVelocityY = initialBubbleForce * Time.fixedDeltaTime;
 
-		Vector3 forwardBubble = new Vector3 (bubble.position.x, v_X_hit, bubble.position.z);
+		Vector3 forwardBubble = new Vector3 (bubble.position.x, hubbleBottomYAtHit, bubble.position.z);
 
 		float distanceForwardBubble = (forwardBubble - bubble.transform.position).magnitude;
 		timeBubbleReachesHubble = 0;
@@ -385,8 +385,8 @@ public class BubblesGroupScript : MonoBehaviour {
 			// Numerically stable root: q = -0.5*(b + sign(b)*sqrt(d)), x1 = c/q, avoiding
 			// cancellation when b*b is much larger than 4ac. Example a=1, b=-3, c=2: d=1, q=2,
 			// x1=1. If b is 0, Math.Sign gives 0, q is 0 and x1 becomes c/0 (infinity or NaN).
-			float sqrtD = (float)(-0.5 * (b + Math.Sign(b) * Math.Sqrt(d)));
-			x1 = c / sqrtD;
+			float q = (float)(-0.5 * (b + Math.Sign(b) * Math.Sqrt(d)));
+			x1 = c / q;
 		}
 	}
 	
@@ -442,10 +442,10 @@ public class BubblesGroupScript : MonoBehaviour {
 		float y = podloga.position.y - (hubble.transform.position.y - (hubble.transform.collider2D as CircleCollider2D).radius);
 		
 		float gravityFactor = Physics.gravity.magnitude;
-		float xDirectionVelocity = hubble.transform.rigidbody2D.velocity.y;
+		float yVelocity = hubble.transform.rigidbody2D.velocity.y;
 		
 		//solve t for formula  y = at + (g * t * t/2)
-		t_hit = xDirectionVelocity / gravityFactor + Mathf.Sqrt(xDirectionVelocity * xDirectionVelocity / (gravityFactor * gravityFactor) - 2 * y / gravityFactor);
+		t_hit = yVelocity / gravityFactor + Mathf.Sqrt(yVelocity * yVelocity / (gravityFactor * gravityFactor) - 2 * y / gravityFactor);
 		
 		float distanceX = (hubble.transform.position.x - (hubble.transform.collider2D as CircleCollider2D).radius) + hubble.transform.rigidbody2D.velocity.x * t_hit;
 		

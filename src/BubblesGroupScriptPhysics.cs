@@ -306,20 +306,20 @@ public class BubblesGroupScriptPhysics : MonoBehaviour
 	void shootBubbleUp(){		
 		// The force is divided by timeScale, so at timeScale 0.5 the force doubles; this keeps the
 		// launch height the same in slow motion.
-		float frictionSimulation = Time.timeScale;
+		float timeScale = Time.timeScale;
 		closestBubble.GetComponentInChildren<BubblesController> ().isFlying = true;
-		closestBubble.rigidbody2D.AddForce (Vector2.up * closestBubble.GetComponentInChildren<BubblesController> ().initForce /frictionSimulation);
+		closestBubble.rigidbody2D.AddForce (Vector2.up * closestBubble.GetComponentInChildren<BubblesController> ().initForce /timeScale);
 
-		// Range with int arguments excludes the upper bound, so poc is 0 to 3, one for each clip.
-		int poc = UnityEngine.Random.Range (0, 4);
+		// Range with int arguments excludes the upper bound, so clipIndex is 0 to 3, one for each clip.
+		int clipIndex = UnityEngine.Random.Range (0, 4);
 		AudioClip clip = audioPop1;
-		if (poc == 0) {
+		if (clipIndex == 0) {
 			clip = audioPop1;
-		}else if (poc == 1) {
+		}else if (clipIndex == 1) {
 			clip = audioPop2;
-		}else if (poc == 2) {
+		}else if (clipIndex == 2) {
 			clip = audioPop3;
-		}else if (poc == 3) {
+		}else if (clipIndex == 3) {
 			clip = audioPop4;
 		}
 		if (matrixButtonScript.isMatrix) {

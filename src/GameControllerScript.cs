@@ -235,9 +235,9 @@ public class GameControllerScript : MonoBehaviour
 				return result;
 		}
 
-		public static void saveYellowRiderHS (int full)
+		public static void saveYellowRiderHS (int score)
 		{
-				PlayerPrefs.SetInt ("yellow_rider_hs", full);
+				PlayerPrefs.SetInt ("yellow_rider_hs", score);
 		}
 		
 		public static int getYellowRiderHS ()
@@ -256,9 +256,9 @@ public class GameControllerScript : MonoBehaviour
 		}
 
 
-		public static void saveJumpDistanceHS (int full)
+		public static void saveJumpDistanceHS (int score)
 		{
-				PlayerPrefs.SetInt ("jump_distance_hs", full);
+				PlayerPrefs.SetInt ("jump_distance_hs", score);
 		}
 
 		public static bool isJumpDistanceHS (int scoreToCheck)
@@ -276,9 +276,9 @@ public class GameControllerScript : MonoBehaviour
 				return PlayerPrefs.GetInt ("jump_distance_hs", 0);
 		}
 
-		public static void saveJumpHeightHS (int full)
+		public static void saveJumpHeightHS (int score)
 		{
-				PlayerPrefs.SetInt ("jump_height_hs", full);
+				PlayerPrefs.SetInt ("jump_height_hs", score);
 		}
 
 		public static bool isJumpHeightHS (int scoreToCheck)
@@ -300,9 +300,9 @@ public class GameControllerScript : MonoBehaviour
 
 
 
-		public static void saveNoPodlogaHS (int full)
+		public static void saveNoPodlogaHS (int score)
 		{
-				PlayerPrefs.SetInt ("no_podloga_hs", full);
+				PlayerPrefs.SetInt ("no_podloga_hs", score);
 		}
 
 		public static int getNoPodlogaHS ()
@@ -324,9 +324,9 @@ public class GameControllerScript : MonoBehaviour
 
 
 
-		public static void saveInfiniteTimeWarpHS (int full)
+		public static void saveInfiniteTimeWarpHS (int score)
 		{
-				PlayerPrefs.SetInt ("infinite_timewarp_hs", full);
+				PlayerPrefs.SetInt ("infinite_timewarp_hs", score);
 		}
 		
 		public static int getInfiniteTimeWarpHS ()

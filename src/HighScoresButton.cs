@@ -177,9 +177,9 @@ public class HighScoresButton : MonoBehaviour {
 				UnityEngine.Debug.Log("INTERNET");
 				bool wasAuthenticating = false;
 				// Throws InvalidCastException unless Social.Active is a PlayGamesPlatform.
-				GooglePlayGames.PlayGamesPlatform tempObj = (GooglePlayGames.PlayGamesPlatform)Social.Active;
-				if (tempObj.IsAuthenticated()) {
-						tempObj.ShowLeaderboardUI();
+				GooglePlayGames.PlayGamesPlatform playGamesPlatform = (GooglePlayGames.PlayGamesPlatform)Social.Active;
+				if (playGamesPlatform.IsAuthenticated()) {
+						playGamesPlatform.ShowLeaderboardUI();
 						loadingClockGroup.hideLoadingClock();
 						UnityEngine.Debug.Log("SOCIAL START LEADERBOARD AUTHENTICATED");
 				}else{
@@ -232,9 +232,9 @@ public class HighScoresButton : MonoBehaviour {
 	{ 
 	   try 
 	   { 
-		  string HtmlNull = GetHtmlFromUri(hostedURL); 
+		  string html = GetHtmlFromUri(hostedURL); 
 		  // A non-success status or an empty body both yield an empty string and count as offline.
-		  if (HtmlNull == string.Empty) 
+		  if (html == string.Empty) 
 		  { 
 			 return false; 
 		  } 

@@ -109,7 +109,7 @@ public class HighScoresFB : MonoBehaviour {
 	}
 	
 	private void DoMyWindow(int windowID){
-			float YindentForCloseAndReset = 5f;
+			float yIndent = 5f;
 	
 			float sliderWidth = Screen.width-160;
 			if(GUI.Button(new Rect(Screen.width - 150, 10, 40, 40), string.Empty, GUIStyleCloseGroup)){//CLOSE BUTTON
@@ -125,9 +125,9 @@ public class HighScoresFB : MonoBehaviour {
 			{
 					// Zero scores are skipped, and ranks count only the rows that are drawn.
 					if(hs.Score > 0){
-						Rect newRect = new Rect(5,YindentForCloseAndReset, sliderWidth, 30);
+						Rect newRect = new Rect(5,yIndent, sliderWidth, 30);
 						hs.OnGUI(newRect, GUIStyleHighScore, counter);
-						YindentForCloseAndReset+=55;
+						yIndent+=55;
 						counter++;
 					}
 			}

@@ -307,8 +307,8 @@ public class HubbleScriptC : MonoBehaviour
 						if (totalRotation > lastTotalRotation) {
 								// 0.06% per physics step; 50x scale needs about ln(50)/ln(1.0006)
 								// ≈ 6500 growth steps.
-								Vector3 MyVector = new Vector3 (transform.localScale.x * 1.0006f, transform.localScale.y * 1.0006f, transform.localScale.z * 1.0006f);
-								transform.localScale = MyVector;
+								Vector3 newScale = new Vector3 (transform.localScale.x * 1.0006f, transform.localScale.y * 1.0006f, transform.localScale.z * 1.0006f);
+								transform.localScale = newScale;
 
 								// Mass grows with the scale, by the same 0.06%.
 								transform.rigidbody2D.mass = transform.rigidbody2D.mass * 1.0006f;
@@ -716,8 +716,8 @@ public class HubbleScriptC : MonoBehaviour
 
 		public void resetHubbleScale ()
 		{
-				Vector3 MyVector = new Vector3 (1, 1, 1);
-				transform.localScale = MyVector;
+				Vector3 newScale = new Vector3 (1, 1, 1);
+				transform.localScale = newScale;
 
 				// Restores the mass read in Start, undoing scaleHubbleUp's growth.
 				transform.rigidbody2D.mass = initMass;

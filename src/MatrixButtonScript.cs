@@ -150,11 +150,11 @@ public class MatrixButtonScript : MonoBehaviour {
 
 					// Adds 0.02 on each frame the rotation is counted, so 50 such frames fill an
 					// empty gauge. The fill rate depends on frame rate.
-					float x = 0.02f;
+					float gaugeStep = 0.02f;
 					
 					if (hubbleScript.wasRotationCounted) {
 
-						matrixGauge = matrixGauge + x;
+						matrixGauge = matrixGauge + gaugeStep;
 					}
 
 
@@ -163,13 +163,13 @@ public class MatrixButtonScript : MonoBehaviour {
 						background.GetComponent<SpriteRenderer>().color = lerpedColor;
 					} else {
 
-						float multX = 0f;
+						float heightBlend = 0f;
 
 						// The background is blueColor at hero y 0 and reaches blackColor at y 30.
 						// Mathf.Lerp clamps, so the colour stays fixed outside that range.
-						multX = Mathf.Lerp(0f, 1f, hubble.transform.position.y/30f);
+						heightBlend = Mathf.Lerp(0f, 1f, hubble.transform.position.y/30f);
 
-						Color lerpedColor = Color.Lerp(blueColor, blackColor, multX);
+						Color lerpedColor = Color.Lerp(blueColor, blackColor, heightBlend);
 						background.GetComponent<SpriteRenderer>().color = lerpedColor;
 					}
 					if (tFade < 1f) {
@@ -183,10 +183,10 @@ public class MatrixButtonScript : MonoBehaviour {
 						newAlpha = 0.2f;
 					}
 
-					Color c1 = transform.GetComponent<SpriteRenderer>().color;
-					c1.a = newAlpha;
+					Color buttonColor = transform.GetComponent<SpriteRenderer>().color;
+					buttonColor.a = newAlpha;
 
-					transform.GetComponent<SpriteRenderer>().color = c1;
+					transform.GetComponent<SpriteRenderer>().color = buttonColor;
 
 					// The overshoot is clamped back to exactly 1, which OnMatrixTouch requires
 					// before slowing time. shootExplosion lets the burst fire once per fill and is
@@ -224,9 +224,9 @@ public class MatrixButtonScript : MonoBehaviour {
 						if (matrixGauge <= 0.2f) {
 							newAlpha = 0.2f;
 						}
-						Color c1 = transform.GetComponent<SpriteRenderer> ().color;
-						c1.a = newAlpha;
-						transform.GetComponent<SpriteRenderer> ().color = c1;
+						Color buttonColor = transform.GetComponent<SpriteRenderer> ().color;
+						buttonColor.a = newAlpha;
+						transform.GetComponent<SpriteRenderer> ().color = buttonColor;
 
 						if (matrixGauge < 0.1f && !gameControllerScript.isGamePaused) {
 

@@ -42,33 +42,33 @@ public class PressInfoButtonScript : MonoBehaviour
 
     public void slideInInit()
     {
-        var ease = new TweenParms();
-        ease.Prop("position", new Vector3(toX, 4.137148f, 30f));
-        ease.Ease(EaseType.EaseOutBounce);
+        var parms = new TweenParms();
+        parms.Prop("position", new Vector3(toX, 4.137148f, 30f));
+        parms.Ease(EaseType.EaseOutBounce);
         // The bounce starts 3.5 s after this call and runs for 2 s, so it finishes about 5.5 s in.
-        ease.Delay(3.5f);
+        parms.Delay(3.5f);
 
-        HOTween.To(this.gameObject.transform, 2f, ease);
+        HOTween.To(this.gameObject.transform, 2f, parms);
     }
 
     public void slideInNoEasing()
     {
-        var ease = new TweenParms();
-        ease.Prop("position", new Vector3(toX, 4.137148f, 30f));
-        ease.Ease(EaseType.EaseOutCubic);
-        ease.Delay(0f);
+        var parms = new TweenParms();
+        parms.Prop("position", new Vector3(toX, 4.137148f, 30f));
+        parms.Ease(EaseType.EaseOutCubic);
+        parms.Delay(0f);
 
-        HOTween.To(this.gameObject.transform, 0.5f, ease);
+        HOTween.To(this.gameObject.transform, 0.5f, parms);
     }
 
     public void slideOut()
     {
-        var ease = new TweenParms();
+        var parms = new TweenParms();
         // The slide-out target x is fixed and does not depend on toX.
-        ease.Prop("position", new Vector3(10.528919f, 4.137148f, 30f));
-        ease.Delay(0f);
+        parms.Prop("position", new Vector3(10.528919f, 4.137148f, 30f));
+        parms.Delay(0f);
 
-        HOTween.To(this.gameObject.transform, 0.5f, ease);
+        HOTween.To(this.gameObject.transform, 0.5f, parms);
     }
 
     private void Update()

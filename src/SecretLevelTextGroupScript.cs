@@ -33,7 +33,7 @@ public class SecretLevelTextGroupScript : MonoBehaviour
 	void Start ()
 	{
 		//Init the secret level shown flag
-		bool flag = false;
+		bool secretLevelShown = false;
 
 		// An object named BtnMatrix carrying MatrixButtonScript must exist, or this line throws
 		// and the group never sets up.
@@ -56,7 +56,7 @@ public class SecretLevelTextGroupScript : MonoBehaviour
 		
 			// Set object active
 			gameObject.SetActive (true);
-			flag = true;
+			secretLevelShown = true;
 		}
 		
 		if (GameControllerScript.isSlowMotionMode()) {
@@ -74,7 +74,7 @@ public class SecretLevelTextGroupScript : MonoBehaviour
 		
 			// Set object active
 			gameObject.SetActive (true);			
-			flag = true;
+			secretLevelShown = true;
 		}
 		
 		if (GameControllerScript.isNyanCatMode()) {
@@ -92,10 +92,10 @@ public class SecretLevelTextGroupScript : MonoBehaviour
 		
 			// Set object active
 			gameObject.SetActive (true);			
-			flag = true;
+			secretLevelShown = true;
 		}
 		// With no secret mode active the group stays hidden for the scene.
-		if (flag == false) {
+		if (!secretLevelShown) {
 			// Set object not active
 			gameObject.SetActive (false);
 		}
