@@ -36,9 +36,9 @@ public class AnimationStargazerHubbleScript : MonoBehaviour {
 	private float fadeInDuration = 2.5f;
 	private float fadeOutDuration = 0.2f;
 	
-	Color blueColor = new Color(1,1,1);
-	Color blackColor = new Color(1,0.2f,0.2f);
-	Color blackColorAlpha0 = new Color(1,0.2f,0.2f, 0);
+	Color whiteColor = new Color(1,1,1);
+	Color redColor = new Color(1,0.2f,0.2f);
+	Color redColorAlpha0 = new Color(1,0.2f,0.2f, 0);
 
 	
 	// Use this for initialization
@@ -177,8 +177,8 @@ public class AnimationStargazerHubbleScript : MonoBehaviour {
 	void Update () {
 		
 		if (tFade < 1){
-			Color lerpedColor = Color.Lerp(blueColor, blackColor, tFade);
-			Color lerpedColor2 = Color.Lerp(blueColor, blackColorAlpha0, tFade);
+			Color lerpedColor = Color.Lerp(whiteColor, redColor, tFade);
+			Color lerpedColor2 = Color.Lerp(whiteColor, redColorAlpha0, tFade);
 			background.GetComponent<SpriteRenderer>().color = lerpedColor;
 			bgStars1.GetComponent<SpriteRenderer>().color = lerpedColor2;
 			bgStars2.GetComponent<SpriteRenderer>().color = lerpedColor2;

@@ -428,7 +428,7 @@ public class BubblesGroupScript : MonoBehaviour {
 		if (t > time) {
 		}
 	}
-	private Vector3 ToPixel(Vector3 cord){
+	private Vector3 ScreenToWorld(Vector3 cord){
 		cord = Camera.main.ScreenToWorldPoint(cord);
 		return cord;
 	}

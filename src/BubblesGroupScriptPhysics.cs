@@ -279,7 +279,7 @@ public class BubblesGroupScriptPhysics : MonoBehaviour
 		}
 	}
 
-	Vector3 ToPixel(Vector3 cord){
+	Vector3 ScreenToWorld(Vector3 cord){
 		cord = Camera.main.ScreenToWorldPoint (cord);
 		return cord;
 	}

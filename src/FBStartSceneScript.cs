@@ -12,7 +12,7 @@ public class FBStartSceneScript : MonoBehaviour {
   private float fadeInDuration = 0.4f;
   private float fadeOutDuration = 1.5f;
   Color whiteColor = new Color(1, 1, 1, 1f);
-  Color blackColor = new Color(1, 1, 1, 0);
+  Color transparentColor = new Color(1, 1, 1, 0);
   
   void Awake ()
   {
@@ -109,12 +109,12 @@ public class FBStartSceneScript : MonoBehaviour {
     {
       if(tFade<1)
       {
-        // blackColor is white with zero alpha, so the evil sprite fades in while the good one
+        // transparentColor is white with zero alpha, so the evil sprite fades in while the good one
         // fades out, with no change in tint.
-        Color newColorBlack = Color.Lerp (blackColor, whiteColor, tFade);
-        Color newColorWhite = Color.Lerp (whiteColor, blackColor, tFade);
-        hamsterEvil.GetComponent<SpriteRenderer>().color = newColorBlack;
-        hamsterGood.GetComponent<SpriteRenderer>().color = newColorWhite;
+        Color evilColor = Color.Lerp (transparentColor, whiteColor, tFade);
+        Color goodColor = Color.Lerp (whiteColor, transparentColor, tFade);
+        hamsterEvil.GetComponent<SpriteRenderer>().color = evilColor;
+        hamsterGood.GetComponent<SpriteRenderer>().color = goodColor;
       }
       
       if (tFade < 1)

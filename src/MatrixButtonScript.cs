@@ -7,8 +7,8 @@ using System.Collections;
 /// </summary>
 public class MatrixButtonScript : MonoBehaviour {
 
-	private Color blueColor = new Color ((float)255/255, (float)255/255, (float)255/255);
-	private Color blackColor = new Color ((float)255/255,(float)51/255,(float)51/255);
+	private Color whiteColor = new Color ((float)255/255, (float)255/255, (float)255/255);
+	private Color redColor = new Color ((float)255/255,(float)51/255,(float)51/255);
 	private float fadeInDuration = 0.4f;
 	private float fadeOutDuration = 0.2f;
 	/// <summary>
@@ -159,17 +159,17 @@ public class MatrixButtonScript : MonoBehaviour {
 
 
 					if (tFade < 1f) {
-						Color lerpedColor = Color.Lerp(blackColor, blueColor, tFade);
+						Color lerpedColor = Color.Lerp(redColor, whiteColor, tFade);
 						background.GetComponent<SpriteRenderer>().color = lerpedColor;
 					} else {
 
 						float heightBlend = 0f;
 
-						// The background is blueColor at hero y 0 and reaches blackColor at y 30.
+						// The background is whiteColor at hero y 0 and reaches redColor at y 30.
 						// Mathf.Lerp clamps, so the colour stays fixed outside that range.
 						heightBlend = Mathf.Lerp(0f, 1f, hubble.transform.position.y/30f);
 
-						Color lerpedColor = Color.Lerp(blueColor, blackColor, heightBlend);
+						Color lerpedColor = Color.Lerp(whiteColor, redColor, heightBlend);
 						background.GetComponent<SpriteRenderer>().color = lerpedColor;
 					}
 					if (tFade < 1f) {
@@ -214,7 +214,7 @@ public class MatrixButtonScript : MonoBehaviour {
 						// frames to fall below 0.1.
 						matrixGauge = matrixGauge - (matrixGauge * 0.0075f);
 
-						Color lerpedColor = Color.Lerp (blueColor, blackColor, tFade);
+						Color lerpedColor = Color.Lerp (whiteColor, redColor, tFade);
 						background.GetComponent<SpriteRenderer> ().color = lerpedColor;
 						if (tFade < 1f) {
 							tFade += Time.deltaTime / fadeInDuration;
